@@ -18,9 +18,9 @@ namespace SolsaBex
         //20160112 添加医院所象规一化处理 主分字段
         public enum Rnis_Yys_hz
         {
-            SxSuffix = 0,
-            RbSuffix = 1,
-            RbSxSuffix = 2
+            性别为女孕晚期 = 0,
+            未综合活动水平 = 1,
+            未综合活动水平为中 = 2
         }
 
         #region 获取医院所象规一化处理 实习 入ARI 主字段字符串

@@ -47,7 +47,7 @@ namespace SolsaBex
         {
             // The database path is formed by joining the startup folder with the relative path, so
             // the file must sit in a data folder next to the executable.
-            return String.Format("Provider=MicrosoftJet.OLEDB.4.0;Data Source={0}", Application.StartupPath + GetDB_FilePath());
+            return String.Format("Provider=Microsoft.Jet.OLEDB.4.0;Data Source={0}", Application.StartupPath + GetDB_FilePath());
         }
 
         //初始化连接

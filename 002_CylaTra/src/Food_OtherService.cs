@@ -376,10 +376,10 @@ namespace CylaTra
                 string[] strs = str.Split('|');
                 if (strs.Length < 1)
                     return null;
-                food_Other.Id = strs[0].StringToInt();
+                food_Other.Id = StringHelper.StringToInt(strs[0]);
                 // With only one part, strs[1] throws IndexOutOfRangeException, which the catch
                 // rethrows.
-                food_Other.Type = strs[1].StringToInt();
+                food_Other.Type = StringHelper.StringToInt(strs[1]);
                 return food_Other;
             }
             catch (Exception ex)

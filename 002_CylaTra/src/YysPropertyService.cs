@@ -216,7 +216,7 @@ namespace CylaTra
             OleDbDataReader reader = null;
             try
             {
-                reader = DBHelper.GetReader_Other2(cmdText);
+                reader = DBHelper.GetReader_Other2(cmdText, CommandType.Text);
                 while (reader.Read())
                 {
                     entity = new Yys_FoodAdd();
@@ -268,7 +268,7 @@ namespace CylaTra
                     DBHelper.OpenCon();
                 }
 
-               using (OleDbDataReader reader = DBHelper.GetReader_Other(cmdText))
+               using (OleDbDataReader reader = DBHelper.GetReader_Other(cmdText, CommandType.Text))
                 {
                     while (reader.Read())
                     {
@@ -314,7 +314,7 @@ namespace CylaTra
             // parameters, so EscapeName doubles any closing bracket first. isOther picks the table
             // suffix, so "1" reads Food1 and "" is replaced by "1" above. A null scalar, meaning
             // no row for this foodId, gives an empty string rather than "0".
-            object obj = DBHelper.ExecuteScalar_Object_Other(string.Format("select [{0}] from [Food{2}] where foodId={1}", EscapeName(zdName), foodId, EscapeName(isOther)));
+            object obj = DBHelper.ExecuteScalar_Object_Other(string.Format("select [{0}] from [Food{2}] where foodId={1}", EscapeName(zdName), foodId, EscapeName(isOther)), CommandType.Text);
             if (obj != null)
             {
                 return obj.ToString();

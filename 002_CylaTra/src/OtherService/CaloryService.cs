@@ -190,7 +190,7 @@ namespace CylaTra.OtherService
                 // One scalar query runs per nutrient definition, so a food costs as many queries
                 // as there are nutrients. Unlike the other service, this method always reads the
                 // Food table.
-                reader = DBHelper.GetReader_Other2(@"select * from  YysProperty");
+                reader = DBHelper.GetReader_Other2(@"select * from  YysProperty", CommandType.Text);
                 while (reader.Read())
                 {
                     yysZdName = reader["zdName"].ToString();

@@ -6,7 +6,6 @@ using System.Data;
 using MelmeliaModel.JustNeed;
 using MelmeliaModel.YzPlat;
 using SolsaBex;
-using CylaTra.YzService;
 using System.Runtime.CompilerServices;
 namespace CylaTra.OtherService {
     /// <summary>

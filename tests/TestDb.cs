@@ -1,0 +1,24 @@
+using System.IO;
+using System.Windows.Forms;
+using SolsaBex;
+
+// Every test shares DBHelper's one connection and data/data.mdb, so they run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+static class TestDb
+{
+    public static string FilePath
+    {
+        get { return Path.Combine(Application.StartupPath, "data", "data.mdb"); }
+    }
+
+    /// <summary>
+    /// Empties the tables that a test works on, so that it starts from a known state.
+    /// </summary>
+    public static void Clear(params string[] tables)
+    {
+        DBHelper.CloseCon();
+        foreach (string table in tables)
+            DBHelper.Execute("delete from " + table);
+    }
+}
