@@ -1,6 +1,8 @@
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using SolsaBex;
+using Xunit;
 
 // Every test shares DBHelper's one connection and data/data.mdb, so they run one at a time.
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -20,5 +22,15 @@ static class TestDb
         DBHelper.CloseCon();
         foreach (string table in tables)
             DBHelper.Execute("delete from " + table);
+    }
+
+    /// <summary>
+    /// Each public property of actual holds what expected holds, but those named in except.
+    /// </summary>
+    public static void AssertSameProperties(object expected, object actual, params string[] except)
+    {
+        foreach (var property in expected.GetType().GetProperties().Where(p => !except.Contains(p.Name)))
+            Assert.True(Equals(property.GetValue(expected), property.GetValue(actual)),
+                property.Name + ": " + property.GetValue(expected) + " <> " + property.GetValue(actual));
     }
 }

@@ -465,11 +465,11 @@ namespace CylaTra
             {
                 return null;
             }
-            string strSql = "select id,type from food where name=@name";
+            // A scalar is the first column of the first row, so the query joins id and type into
+            // one "id|type" text for the split below.
+            string strSql = "select id & '|' & type from food where name=@name";
             try
             {
-                // A scalar query yields only the first column of the first row, so the "id|type"
-                // split below depends on how ExecuteScalar_Object_Other builds its result.
                 object objFoodInfo = DBHelper.ExecuteScalar_Object_Other(strSql, CommandType.Text, new OleDbParameter[] { new OleDbParameter("@name", foodName) });
                 if (objFoodInfo == null)
                 {
@@ -635,16 +635,17 @@ namespace CylaTra
             string flName = string.Empty;
             string flName2 = string.Empty;
             // The left join is restricted to yysId=1 by the where clause, so only foods that have
-            // a yyszd row with yysId 1 are listed.
-            string strSql = "select f.*,z1.yysName Z_Heat from food f left join yyszd z1 on f.id=z1.foodId";
-            string where = " where z1.yysId=1";
+            // a yyszd row with yysId 1 are listed. The paging helper takes the tables, the fields
+            // and a where text without "where" apart.
+            string strSql = "food f left join yyszd z1 on f.id=z1.foodId";
+            string where = " z1.yysId=1";
 
             // key is passed through ComHelper.FunStr before being turned into a LIKE condition by
             // ComHelper.GetLikeNameWhere.
             key = ComHelper.FunStr(key);
             if (!string.IsNullOrEmpty(key))
             {
-                where = where + " and " + ComHelper.GetLikeNameWhere(key);
+                where = where + " and " + ComHelper.GetLikeNameWhere(key, "Name", "Shoupin");
             }
             // fid takes priority over sid, and either one replaces the type filter. Example: fid=3
             // with sid=7 gives " and FID=3", ignoring both sid and type.
@@ -669,7 +670,7 @@ namespace CylaTra
                 xxCount = GetFoodInfosListCount(where);
                 pageCount = FenyeHelper.GetPageCount(xxCount, pageSize);
                 FoodInfo foodInfo = null;
-                reader = FenyeHelper.PageView_Reader_Other2("", strSql, "id", where, "", false, pageSize, currentPage, pageCount, xxCount);
+                reader = FenyeHelper.PageView_Reader_Other2(strSql, "f.*,z1.yysName Z_Heat", "id", where, "", false, pageSize, currentPage, pageCount, xxCount);
                 while (reader.Read())
                 {
                     foodInfo = new FoodInfo();
@@ -687,8 +688,9 @@ namespace CylaTra
                     // Only type "0" gets a label; every other type shows as an empty string.
                     foodInfo.FoodType = reader["type"].ToString() == "0" ? "主食" : "";
                     // The Heat value comes from a separate YysPropertyService call for each row,
-                    // not from the Z_Heat column selected in the page query.
-                    foodInfo.Heat = YysPropertyService.GetYysInfoByFoodId("Z_", foodInfo.Id, "Z_Heat");
+                    // not from the Z_Heat column selected in the page query: the food's Z_Heat
+                    // value in the nutrient table of its own platform (Food0 for isOther 0).
+                    foodInfo.Heat = YysPropertyService.GetYysInfoByFoodId("Z_Heat", foodInfo.Id, reader["isOther"].ToString());
                     if (IsHaveYysSk)
                     {
                         // Dictionary.Add throws on a duplicate key, so the same food id appearing
@@ -827,7 +829,7 @@ namespace CylaTra
         {
             // The from clause and alias f must match those in the GetFoodInfosList query so that
             // the where text built there is valid here.
-            return FenyeHelper.GetXxTotalCount_Other("count(f.id)", "food f left join yyszd z1 on f.id=z1.foodId", where);
+            return FenyeHelper.GetXxTotalCount_Other("food f left join yyszd z1 on f.id=z1.foodId", "f.id", where);
         }
 
         #region 添加多深度的食物列表

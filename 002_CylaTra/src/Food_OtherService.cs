@@ -364,21 +364,19 @@ namespace CylaTra
             {
                 return null;
             }
-            string sql = "select top 1 Id ,[Type] from Food_Other where [Name] = @Name";
+            string sql = "select top 1 Id & '|' & [Type] from Food_Other where [Name] = @Name";
             try
             {
                 object obj = DBHelper.ExecuteScalar_Object_Other(sql, System.Data.CommandType.Text, new OleDbParameter("@Name", foodName));
                 if (obj == null)
                     return null;
                 string str = obj.ToString();
-                // Id and Type are read by splitting the scalar result on '|'; the result is
-                // expected to hold at least two parts.
+                // Id and Type are read by splitting the scalar "Id|Type" on '|'; fewer than two
+                // parts give null.
                 string[] strs = str.Split('|');
-                if (strs.Length < 1)
+                if (strs.Length < 2)
                     return null;
                 food_Other.Id = StringHelper.StringToInt(strs[0]);
-                // With only one part, strs[1] throws IndexOutOfRangeException, which the catch
-                // rethrows.
                 food_Other.Type = StringHelper.StringToInt(strs[1]);
                 return food_Other;
             }
@@ -416,9 +414,9 @@ namespace CylaTra
         /// </summary>
         public static string GetFood_weightByFoodId(string foodId)
         {
-            // The caller gets the scalar result as a single string, or an empty string when it is
-            // null.
-            string strsql = "select [Name],[zuofa],[Weight],[Shoupin],[Image] from Food_Other where Id=@Id";
+            // The scalar is the first column, the weight, as a string, or an empty string when it
+            // is null.
+            string strsql = "select [Weight],[Name],[zuofa],[Shoupin],[Image] from Food_Other where Id=@Id";
             object obj = DBHelper.ExecuteScalar_Object_Other(strsql, CommandType.Text, new OleDbParameter("@Id", foodId));
             if (obj != null)
                 return obj.ToString();
@@ -430,8 +428,9 @@ namespace CylaTra
         /// </summary>
         public static string GetFood_xxJieshaoByFoodId(string foodId)
         {
-            // A null scalar result gives an empty string rather than null.
-            string sql = "select  [Name],[XxJieshao], [Gongxiao],[Tiaoliao] ,[Image],[Shoupin]  from Food_Other where Id=@Id";
+            // The scalar is the first column, the introduction. A null scalar result gives an
+            // empty string rather than null.
+            string sql = "select  [XxJieshao],[Name], [Gongxiao],[Tiaoliao] ,[Image],[Shoupin]  from Food_Other where Id=@Id";
             object obj = DBHelper.ExecuteScalar_Object_Other(sql, CommandType.Text, new OleDbParameter("@Id", foodId));
             if (obj != null)
                 return obj.ToString();

@@ -332,9 +332,9 @@ namespace CylaTra
             // The out counts are reset first, so a failure leaves them at zero.
             xxCount = 0;
             pageCount = 0;
-            string columns = "[Id],[Name],[FatherFl],[image],[IsSys],[Type],[Bz]";
+            string columns = "[Id],[Name],[FatherId],[image],[IsSys],[Type]";
             //条件
-            string where = "where 1=1";
+            string where = "1=1";
             //父ID
             if (fatherId > 0)
             {
@@ -350,7 +350,7 @@ namespace CylaTra
             key = SolsaBex.ComHelper.FunStr(key);
             if (!string.IsNullOrEmpty(key))
             {
-                where = where + " AND [GoodsKeyWord] Like '%" + key.Replace("'", "''") + "%'";
+                where = where + " AND [Name] Like '%" + key.Replace("'", "''") + "%'";
             }
             try
             {
@@ -375,7 +375,7 @@ namespace CylaTra
                         // type throws.
                         shiwuClass_Man.Id = (int)reader["Id"];
                         shiwuClass_Man.Name = reader["Name"].ToString();
-                        shiwuClass_Man.FatherFl = reader["FatherFl"].ToString();
+                        shiwuClass_Man.FatherFl = reader["FatherId"].ToString();
                         // An empty parent becomes "-1", "0" shows the fixed top-level label, and
                         // any other value is looked up by Id, which costs one extra query per row.
                         shiwuClass_Man.FatherFl = string.IsNullOrEmpty(shiwuClass_Man.FatherFl)
