@@ -99,3 +99,135 @@ CREATE TABLE Food0 (
     foodId INTEGER,
     Z_Heat REAL
 );
+
+-- Medicine categories (the names of herb, health product and medicinal diet categories).
+CREATE TABLE MedicineClass (
+    ID INTEGER PRIMARY KEY AUTOINCREMENT,
+    父类ID INTEGER DEFAULT 0,
+    是否系统带入 INTEGER DEFAULT 0,
+    名称 TEXT,
+    类型 INTEGER DEFAULT 0
+);
+
+CREATE TABLE Ch_yaocai (
+    Id INTEGER PRIMARY KEY AUTOINCREMENT,
+    AddTime TEXT,
+    BieName TEXT,
+    Fid INTEGER DEFAULT 0,
+    Gn_zz TEXT,
+    Gongneng TEXT,
+    Image TEXT,
+    IsShouchang INTEGER DEFAULT 0,
+    IsSys INTEGER DEFAULT 0,
+    Name TEXT,
+    Notice TEXT,
+    Property TEXT,
+    Shoupin TEXT,
+    Sid INTEGER DEFAULT 0,
+    Sixing TEXT,
+    Type INTEGER DEFAULT 0,
+    Wuwei TEXT,
+    Xwgj TEXT,
+    Yongfa TEXT
+);
+
+-- The herb list reads the herbs as Ch_Yaocai1.
+CREATE VIEW Ch_Yaocai1 AS SELECT * FROM Ch_yaocai;
+
+CREATE TABLE Ch_chufang (
+    Id INTEGER PRIMARY KEY AUTOINCREMENT,
+    AddTime TEXT,
+    BieName TEXT,
+    Fid INTEGER DEFAULT 0,
+    Image TEXT,
+    IsShouchang INTEGER DEFAULT 0,
+    IsSys INTEGER DEFAULT 0,
+    Jy_Sw TEXT,
+    Name TEXT,
+    Shoupin TEXT,
+    Sid INTEGER DEFAULT 0,
+    Sl_fangan TEXT,
+    Sl_yuanze TEXT,
+    Sy_Sw TEXT,
+    Sym_desc TEXT,
+    Symptom TEXT,
+    Type INTEGER DEFAULT 0
+);
+
+CREATE TABLE ChufangClass (
+    Id INTEGER PRIMARY KEY AUTOINCREMENT,
+    FatherId INTEGER DEFAULT 0,
+    IsSys INTEGER DEFAULT 0,
+    Name TEXT,
+    Type INTEGER DEFAULT 0
+);
+
+CREATE TABLE baojian_sw (
+    Id INTEGER PRIMARY KEY AUTOINCREMENT,
+    AddTime TEXT,
+    BieName TEXT,
+    Bjgl TEXT,
+    Cpjs TEXT,
+    Cptd TEXT,
+    Fid INTEGER DEFAULT 0,
+    Guige TEXT,
+    Image TEXT,
+    IsShouchang INTEGER DEFAULT 0,
+    IsSys INTEGER DEFAULT 0,
+    Name TEXT,
+    Notice TEXT,
+    Pfzc TEXT,
+    Pro_area TEXT,
+    Pzwh TEXT,
+    Saveff TEXT,
+    Sbdw TEXT,
+    Shoupin TEXT,
+    Sid INTEGER DEFAULT 0,
+    Syff TEXT,
+    SyPerson TEXT,
+    Type INTEGER DEFAULT 0,
+    Weight REAL DEFAULT 0
+);
+
+-- The health product list: FirstFl and SecondFl are MedicineClass ids.
+CREATE VIEW vi_baojian_sw AS
+    SELECT Id, IsSys, Name, Shoupin, Fid AS FirstFl, Sid AS SecondFl FROM baojian_sw;
+
+CREATE TABLE tbYaoshan (
+    Id INTEGER PRIMARY KEY AUTOINCREMENT,
+    AddTime TEXT,
+    Fid INTEGER DEFAULT 0,
+    Fuliao TEXT,
+    Image TEXT,
+    IsShouchang INTEGER DEFAULT 0,
+    IsSys INTEGER DEFAULT 0,
+    JkTip TEXT,
+    Kouwei TEXT,
+    Name TEXT,
+    Shoupin TEXT,
+    Sid INTEGER DEFAULT 0,
+    SyEffct TEXT,
+    Tiaoliao TEXT,
+    Type INTEGER DEFAULT 0,
+    Weight TEXT,
+    XxJieshao TEXT,
+    Zhuliao TEXT,
+    Zuofa TEXT
+);
+
+-- Natures (四性) and flavours (五味).
+CREATE TABLE SixingTable (
+    Id INTEGER PRIMARY KEY AUTOINCREMENT,
+    Gongxiao TEXT,
+    Name TEXT,
+    Type TEXT
+);
+
+CREATE TABLE Wuwei (
+    Id INTEGER PRIMARY KEY AUTOINCREMENT,
+    DbYaocai TEXT,
+    Dyqiguan TEXT,
+    Gongxiao TEXT,
+    Name TEXT,
+    Notice TEXT
+);

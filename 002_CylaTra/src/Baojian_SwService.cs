@@ -347,12 +347,12 @@ VALUES (
             string fl_fileds = "Id, IsSys, Name, FirstFl, SecondFl";
             // "1=1" lets each optional filter be appended with " and " without checking whether it
             // is the first condition.
-            string strWhere = @" where 1=1 ";
+            string strWhere = @" 1=1 ";
             // The key is passed through ComHelper.FunStr before it is used, and the LIKE clause is
             // added only when the result is non-empty.
             key = ComHelper.FunStr(key);
             if (!string.IsNullOrEmpty(key)) {
-                strWhere += " and " + ComHelper.GetLikeNameWhere(key);
+                strWhere += " and " + ComHelper.GetLikeNameWhere(key, "Name", "Shoupin");
             }
             OleDbDataReader reader = null;
             try {
@@ -364,7 +364,7 @@ VALUES (
                 // so the count must run first.
                 pageCount = FenyeHelper.GetPageCount(xxCount, pageSize);
                 BaoJian_SwInfo info = null;
-                reader = FenyeHelper.PageView_Reader_Other2("vi_baojian_sw", fl_fileds, "Id desc", strWhere, "", false, pageSize, currentPage, pageCount, xxCount);
+                reader = FenyeHelper.PageView_Reader_Other2("vi_baojian_sw", fl_fileds, "Id", strWhere, "", false, pageSize, currentPage, pageCount, xxCount);
                 while (reader.Read()) {
                     info = new BaoJian_SwInfo();
                     // These direct casts need the view to return Id and IsSys as Int32. Any other

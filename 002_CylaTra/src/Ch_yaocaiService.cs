@@ -314,7 +314,7 @@ namespace CylaTra
             Dictionary<string, string> dictFlName = new Dictionary<string, string>();
             string flName = string.Empty, firstFlName = string.Empty;
 
-            string fldName = "FieldkmnflDB";
+            string fldName = "Id,IsSys,Name,Fid,Sid";
 
             //传入的查询条件
             String whereArray = " 1 = 1 ";
@@ -324,7 +324,7 @@ namespace CylaTra
             key = ComHelper.FunStr(key);
             if (!string.IsNullOrEmpty(key))
             {
-                whereArray = whereArray + " and " + ComHelper.GetLikeNameWhere(key);
+                whereArray = whereArray + " and " + ComHelper.GetLikeNameWhere(key, "Name", "Shoupin");
             }
 
             if (!string.IsNullOrEmpty(sixing))

@@ -221,10 +221,9 @@ namespace CylaTra
                 return "";
             }
 
-            string sql = string.Format(@"SELECT ID from MedicineClass where ID={0}",classId);
+            string sql = string.Format(@"SELECT 名称 from MedicineClass where ID={0}",classId);
 
-            // This query goes to the second database and selects the ID column, so the text
-            // returned is the ID as found there.
+            // Runs on the shared connection that the caller opened and returns the category's name.
             object objName = DBHelper.ExecuteScalar_Object_Other(sql, CommandType.Text);
 
             if (objName == null)

@@ -95,10 +95,10 @@ namespace CylaTra
             try
             {
                 OleDbParameter[] paramValues = new OleDbParameter[]{
-                    new OleDbParameter("@Id",sixing.Id),
                     new OleDbParameter("@Gongxiao",sixing.Gongxiao),
                     new OleDbParameter("@Name",sixing.Name),
-                    new OleDbParameter("@Type",sixing.Type)
+                    new OleDbParameter("@Type",sixing.Type),
+                    new OleDbParameter("@Id",sixing.Id)
                 };
                 DBHelper.ExecuteCommand(sql, paramValues);
             }
@@ -116,7 +116,7 @@ namespace CylaTra
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static IList<Sixing> GetAllSixings()
         {
-            string sql = @"select * from [DanweiTable]";
+            string sql = @"select * from [SixingTable]";
             return GetSixingsBySql(sql);
         }
 

@@ -265,7 +265,7 @@ new OleDbParameter("@Id",yaoshan.Id) };
             key = ComHelper.FunStr(key);//null转化为""
             if (!string.IsNullOrEmpty(key))//添加关键字条件
             {
-                where += " and " + ComHelper.GetLikeNameWhere(key);
+                where += " and " + ComHelper.GetLikeNameWhere(key, "Name", "Shoupin");
             }
             OleDbDataReader reader = null;
             try
@@ -276,9 +276,9 @@ new OleDbParameter("@Id",yaoshan.Id) };
 
                 MelmeliaModel.JustNeed.YaoshanInfo yaoshanInfo = null;
                 reader = FenyeHelper.PageView_Reader_Other2(
-                    "tbFlYao",
+                    "tbYaoshan",
                     column,
-                    "tbYaoshan.Sid",
+                    "Id",
                     where, "", false, pageSize,
                     currentPage, pageCount, xxCount);//获取读取流
 
