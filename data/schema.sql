@@ -231,3 +231,58 @@ CREATE TABLE Wuwei (
     Name TEXT,
     Notice TEXT
 );
+
+-- Recipes; 本库 marks the recipes of the program's own library, which are kept when unused.
+CREATE TABLE Shipu (
+    Id INTEGER PRIMARY KEY AUTOINCREMENT,
+    AddTime TEXT,
+    DayNum INTEGER DEFAULT 0,
+    DayType INTEGER DEFAULT 0,
+    DoType INTEGER DEFAULT 0,
+    Fid INTEGER DEFAULT 0,
+    Name TEXT,
+    PersonNum INTEGER DEFAULT 0,
+    PutoutId INTEGER DEFAULT 0,
+    QishiTime TEXT,
+    Sid INTEGER DEFAULT 0,
+    SpHeat REAL DEFAULT 0,
+    UserId INTEGER DEFAULT 0,
+    WeightDw TEXT,
+    本库 INTEGER DEFAULT 0
+);
+
+-- Recipe categories, and the recipes that users' meal plans use.
+CREATE TABLE spfl (
+    id INTEGER PRIMARY KEY AUTOINCREMENT,
+    name TEXT
+);
+
+CREATE TABLE ShipuAuto (
+    id INTEGER PRIMARY KEY AUTOINCREMENT,
+    UserShipuId INTEGER
+);
+
+-- The recipe lists: ptName is the name of the recipe's PutoutId in spfl; doTypeName and
+-- sanfaName are its two category ids (Fid, Sid), whose spfl names the list joins.
+CREATE VIEW vi_shipu AS
+    SELECT s.*, p.name AS ptName, s.Fid AS doTypeName, s.Sid AS sanfaName
+    FROM Shipu s LEFT JOIN spfl p ON p.id = s.PutoutId;
+
+CREATE TABLE shipu_info (
+    id INTEGER PRIMARY KEY AUTOINCREMENT,
+    can_id INTEGER DEFAULT 0,
+    day_id INTEGER DEFAULT 0,
+    Shipu_id INTEGER DEFAULT 0,
+    sw_id INTEGER DEFAULT 0,
+    sw_name TEXT,
+    sw_weight INTEGER DEFAULT 0,
+    sw_type_id INTEGER DEFAULT 0,
+    Yl_list TEXT
+);
+
+CREATE TABLE ShipuClass (
+    ID INTEGER PRIMARY KEY AUTOINCREMENT,
+    父类ID INTEGER DEFAULT 0,
+    是否系统带入 INTEGER DEFAULT 0,
+    名称 TEXT
+);

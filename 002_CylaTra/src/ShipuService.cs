@@ -27,8 +27,8 @@ namespace CylaTra
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static int AddShipu(Shipu shipu, bool isDoOther)
         {
-            var commandText = @"insert into Shipu(Name,PutoutId,DayType,DoType,UserId,Fid,Sid,SpHeat,WeightDw,DayNum,PersonNum,QishiTime,AddTime)
-values(@Name,@PutoutId,@DayType,@DoType,@UserId,@Fid,@Sid,@SpHeat,@WeightDw,@DayNum,@PersonNum,@QishiTime,@AddTime)";
+            var commandText = @"insert into Shipu(AddTime,DayNum,DayType,DoType,Fid,Name,PersonNum,PutoutId,QishiTime,Sid,SpHeat,UserId,WeightDw)
+values(@AddTime,@DayNum,@DayType,@DoType,@Fid,@Name,@PersonNum,@PutoutId,@QishiTime,@Sid,@SpHeat,@UserId,@WeightDw)";
             try
             {
                 OleDbParameter[] parameters = {
@@ -64,7 +64,7 @@ values(@Name,@PutoutId,@DayType,@DoType,@UserId,@Fid,@Sid,@SpHeat,@WeightDw,@Day
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void DeleteShipuById(int id)
         {
-            var commandText = "DelShipuById";
+            var commandText = "delete from Shipu where Id=@Id";
             try
             {
                 OleDbParameter[] parameters = { new OleDbParameter("@Id", id) };
@@ -203,8 +203,8 @@ values(@Name,@PutoutId,@DayType,@DoType,@UserId,@Fid,@Sid,@SpHeat,@WeightDw,@Day
             var listsp = new List<SpImport>();
             xxCount = 0;
             pageCount = 0;
-            var firstFieldName = "tShipu.Id";
-            var strWhere = string.Empty;
+            var firstFieldName = "tShipu.*";
+            var strWhere = "1=1";
             if (doType != -1) strWhere = strWhere + " and tShipu.DoType = " + doType;
             else strWhere = strWhere + "";
             key = ComHelper.FunStr(key);
@@ -221,7 +221,7 @@ values(@Name,@PutoutId,@DayType,@DoType,@UserId,@Fid,@Sid,@SpHeat,@WeightDw,@Day
                 SpImport splm = null;
                 var nowSpid = string.Empty;
                 var nextSpid = string.Empty;
-                using (var dr = FenyeHelper.PageView_Reader_Other("Id", firstFieldName, "order by tShipu.AddTime desc", strWhere, string.Empty, false, pageSize, currentPage, pageCount, xxCount))
+                using (var dr = FenyeHelper.PageView_Reader_Other("vi_shipu tShipu", firstFieldName, "Id", strWhere, string.Empty, false, pageSize, currentPage, pageCount, xxCount))
                 {
                     while (dr.Read())
                     {
@@ -278,8 +278,8 @@ values(@Name,@PutoutId,@DayType,@DoType,@UserId,@Fid,@Sid,@SpHeat,@WeightDw,@Day
             var listsp = new List<SpImport>();
             xxCount = 0;
             pageCount = 0;
-            var firstFieldName = "tshipu.Id";
-            var strWhere = "";
+            var firstFieldName = "tshipu.*";
+            var strWhere = "1=1";
             key = ComHelper.FunStr(key);
             if (string.IsNullOrEmpty(key) == false)
                 strWhere = strWhere + " and (tShipu.Name like '%" + key + "%' )";
@@ -292,7 +292,7 @@ values(@Name,@PutoutId,@DayType,@DoType,@UserId,@Fid,@Sid,@SpHeat,@WeightDw,@Day
                 xxCount = GetXxCount(strWhere);
                 pageCount = FenyeHelper.GetPageCount(xxCount, pageSize);
                 SpImport splm = null;
-                using (var dr = FenyeHelper.PageView_Reader_Other("Id", firstFieldName, "order by tShipu.AddTime desc", strWhere, string.Empty, false, pageSize, currentPage, pageCount, xxCount))
+                using (var dr = FenyeHelper.PageView_Reader_Other("vi_shipu tShipu", firstFieldName, "Id", strWhere, string.Empty, false, pageSize, currentPage, pageCount, xxCount))
                 {
                     while (dr.Read())
                     {
@@ -323,7 +323,7 @@ values(@Name,@PutoutId,@DayType,@DoType,@UserId,@Fid,@Sid,@SpHeat,@WeightDw,@Day
             xxCount = 0;
             pageCount = 0;
             var fieldShow = "tShipu.Id,tshipu.UserId,tShipu.AddTime,tshipu.Name,tshipu.DayType";
-            var strWhere = "";
+            var strWhere = "1=1";
             if (doType != -1) strWhere = string.Concat(strWhere, " and DoType = ", doType, "");
             if (userid > 0) strWhere = string.Concat(strWhere, " and UserId = ", userid, "");
             key = ComHelper.FunStr(key);
@@ -336,7 +336,7 @@ values(@Name,@PutoutId,@DayType,@DoType,@UserId,@Fid,@Sid,@SpHeat,@WeightDw,@Day
                 xxCount = GetXxCount(strWhere);
                 pageCount = FenyeHelper.GetPageCount(xxCount, pageSize);
                 Shipu_Cgx scgx = null;
-                using (var dr = FenyeHelper.PageView_Reader_Other("Id", fieldShow, "order by tShipu.AddTime desc", strWhere, string.Empty, false, pageSize, currentPage, pageCount, xxCount))
+                using (var dr = FenyeHelper.PageView_Reader_Other("Shipu tShipu", fieldShow, "Id", strWhere, string.Empty, false, pageSize, currentPage, pageCount, xxCount))
                 {
                     while (dr.Read())
                     {
@@ -365,7 +365,7 @@ values(@Name,@PutoutId,@DayType,@DoType,@UserId,@Fid,@Sid,@SpHeat,@WeightDw,@Day
         [MethodImpl(MethodImplOptions.NoInlining)]
         static int GetXxCount(string searchSql)
         {
-            return FenyeHelper.GetXxTotalCount_Other("Id", "Shipu tShipu", searchSql);
+            return FenyeHelper.GetXxTotalCount_Other("Shipu tShipu", "Id", searchSql);
         }
 
 
