@@ -286,3 +286,61 @@ CREATE TABLE ShipuClass (
     是否系统带入 INTEGER DEFAULT 0,
     名称 TEXT
 );
+
+-- Users; Yxfs 0 or 1 is a listed user, and a new user (AddUserInfo writes no Yxfs) is listed.
+CREATE TABLE T_UserInfo (
+    Id INTEGER PRIMARY KEY AUTOINCREMENT,
+    Address TEXT,
+    Age INTEGER DEFAULT 0,
+    BirthDay TEXT,
+    Email TEXT,
+    FromPlace TEXT,
+    GzDw TEXT,
+    IsYer TEXT,
+    Jianfei TEXT,
+    Jibing TEXT,
+    Name TEXT,
+    Phone TEXT,
+    Photo TEXT,
+    Qq TEXT,
+    Region TEXT,
+    Sex TEXT,
+    SfzCard TEXT,
+    Shengao INTEGER DEFAULT 0,
+    Shoupin TEXT,
+    Tizhong INTEGER DEFAULT 0,
+    Work TEXT,
+    WorkHard TEXT,
+    Xwei INTEGER DEFAULT 0,
+    Yunqi TEXT,
+    Yxfs INTEGER DEFAULT 0
+);
+
+-- Users' self-assessments, and the assessed person of each user.
+CREATE TABLE UserZiceInfo (
+    Id INTEGER PRIMARY KEY AUTOINCREMENT,
+    BMI TEXT,
+    BzTz TEXT,
+    Jcdxl TEXT,
+    Lxtdfw TEXT,
+    PcPerson TEXT,
+    Tixing TEXT,
+    UserId INTEGER DEFAULT 0,
+    Vervack TEXT,
+    VervackRes TEXT,
+    Ydxl TEXT
+);
+
+CREATE TABLE PingCePerson (
+    Id INTEGER PRIMARY KEY AUTOINCREMENT,
+    UserId INTEGER
+);
+
+-- A user's energy ratios of breakfast, lunch and dinner.
+CREATE TABLE platform_rebi (
+    rebi_id INTEGER PRIMARY KEY AUTOINCREMENT,
+    userid INTEGER,
+    rebi_zc REAL,
+    rebi_wc REAL,
+    rebi_wanc REAL
+);

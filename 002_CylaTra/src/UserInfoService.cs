@@ -365,9 +365,8 @@ namespace CylaTra
             if (!string.IsNullOrEmpty(hyName))
             {
                 string hyNameLiteral = hyName.Replace("'", "''");
-                // The same escaped text matches a partial name through like, or an exact numbers
-                // value.
-                queryStr = queryStr + " and (memberName like '%" + hyNameLiteral + "%' or numbers='" + hyNameLiteral + "')";
+                // The escaped text matches a partial name through like.
+                queryStr = queryStr + " and (Name like '%" + hyNameLiteral + "%')";
             }
 
             try
