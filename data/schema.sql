@@ -94,10 +94,38 @@ CREATE TABLE Food_Relation (
 );
 
 -- A food's nutrient values, one column per nutrient field name (YysProperty.ZdName): Food0 for
--- the foods of the food table (IsOther 0).
+-- the foods of the food table (IsOther 0), Food1 for the other platform's (IsOther 1), and
+-- foodCaiYao0 / foodCaiYao1 for the dishes whose values are summed from their ingredients.
 CREATE TABLE Food0 (
     foodId INTEGER,
-    Z_Heat REAL
+    Z_Heat DOUBLE,
+    Z_Protein DOUBLE,
+    Z_Fat DOUBLE,
+    Z_Carbohydrate DOUBLE
+);
+
+CREATE TABLE Food1 (
+    foodId INTEGER,
+    Z_Heat DOUBLE,
+    Z_Protein DOUBLE,
+    Z_Fat DOUBLE,
+    Z_Carbohydrate DOUBLE
+);
+
+CREATE TABLE foodCaiYao0 (
+    foodId INTEGER,
+    Z_Heat DOUBLE,
+    Z_Protein DOUBLE,
+    Z_Fat DOUBLE,
+    Z_Carbohydrate DOUBLE
+);
+
+CREATE TABLE foodCaiYao1 (
+    foodId INTEGER,
+    Z_Heat DOUBLE,
+    Z_Protein DOUBLE,
+    Z_Fat DOUBLE,
+    Z_Carbohydrate DOUBLE
 );
 
 -- Medicine categories (the names of herb, health product and medicinal diet categories).
@@ -186,7 +214,7 @@ CREATE TABLE baojian_sw (
     Syff TEXT,
     SyPerson TEXT,
     Type INTEGER DEFAULT 0,
-    Weight REAL DEFAULT 0
+    Weight DOUBLE DEFAULT 0
 );
 
 -- The health product list: FirstFl and SecondFl are MedicineClass ids.
@@ -245,7 +273,7 @@ CREATE TABLE Shipu (
     PutoutId INTEGER DEFAULT 0,
     QishiTime TEXT,
     Sid INTEGER DEFAULT 0,
-    SpHeat REAL DEFAULT 0,
+    SpHeat DOUBLE DEFAULT 0,
     UserId INTEGER DEFAULT 0,
     WeightDw TEXT,
     本库 INTEGER DEFAULT 0
@@ -340,7 +368,76 @@ CREATE TABLE PingCePerson (
 CREATE TABLE platform_rebi (
     rebi_id INTEGER PRIMARY KEY AUTOINCREMENT,
     userid INTEGER,
-    rebi_zc REAL,
-    rebi_wc REAL,
-    rebi_wanc REAL
+    rebi_zc DOUBLE,
+    rebi_wc DOUBLE,
+    rebi_wanc DOUBLE
+);
+
+-- Nutrients: ZdName is the nutrient's column in the Food tables, DwName its unit.
+CREATE TABLE YysProperty (
+    Id INTEGER PRIMARY KEY AUTOINCREMENT,
+    DwName TEXT,
+    IsLimitUse INTEGER DEFAULT 0,
+    IsSys INTEGER DEFAULT 0,
+    Name TEXT,
+    TypeId INTEGER DEFAULT 0,
+    ZdName TEXT
+);
+
+CREATE TABLE Yys_OtherName (
+    YzdName TEXT,
+    OtherName TEXT
+);
+
+-- RNI sets: a fixed heat, or a heat per kg of weight (Jdnl_gs_value) capped at Jdnl_wz.
+CREATE TABLE RNIS_RnisInfo (
+    RnisInfoId INTEGER PRIMARY KEY AUTOINCREMENT,
+    Personcategory TEXT,
+    InitTime TEXT,
+    heat DOUBLE,
+    Jdnl_gs_people TEXT,
+    Jdnl_gs_value DOUBLE,
+    Jdnl_wz DOUBLE
+);
+
+CREATE VIEW VW_RNISINFO AS
+    SELECT RnisInfoId AS RNISInfoId, Personcategory, InitTime FROM RNIS_RnisInfo;
+
+-- An RNI set's values. The first six columns describe the row; each later column holds one
+-- nutrient, named by its ZdName, with a mark for late pregnancy or the activity level after it.
+CREATE TABLE Rnis_RnisInfo_Detail (
+    Id INTEGER PRIMARY KEY AUTOINCREMENT,
+    Rnis_RnisInfoId INTEGER,
+    Personcategory TEXT,
+    Sex TEXT,
+    Age INTEGER,
+    LdLevel TEXT,
+    heat DOUBLE,
+    Carbohydrate DOUBLE,
+    Protein_zongliang DOUBLE,
+    Far_zongliang DOUBLE,
+    Calcium DOUBLE,
+    Iron DOUBLE,
+    Vpoint_view DOUBLE,
+    Vita_view DOUBLE,
+    Vitc_view DOUBLE,
+    heat未综合活动水平 DOUBLE,
+    heat未综合活动水平为中 DOUBLE,
+    Protein_zongliang性别为女孕晚期 DOUBLE
+);
+
+-- The RNI set of each diner (department) name.
+CREATE TABLE OfficeUser (
+    DepartmentName TEXT,
+    Rnis_RnisInfoId INTEGER
+);
+
+CREATE VIEW VW_OfficeUser AS
+    SELECT DepartmentName, Rnis_RnisInfoId FROM OfficeUser;
+
+-- Standard weight ranges ("min-max" kg) of children by age group.
+CREATE TABLE Body_Weight (
+    ageGroup TEXT,
+    boy TEXT,
+    girl TEXT
 );

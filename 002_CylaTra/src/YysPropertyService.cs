@@ -254,7 +254,7 @@ namespace CylaTra
 
             // The left join keeps nutrients that have no alternate name. A nutrient with several
             // alternate names appears once per name.
-            string cmdText = "SELECT y.Zdname ,y.Name,y.DanWei,o.OtherName FROM YysProperty AS y " +
+            string cmdText = "SELECT y.Zdname ,y.Name,y.DwName AS DanWei,o.OtherName FROM YysProperty AS y " +
                             " LEFT OUTER JOIN Yys_OtherName AS o ON y.zdName = o.YzdName WHERE y.typeid=" + type;
 
             Yys_FoodView entity = null;
@@ -399,7 +399,7 @@ namespace CylaTra
 
         public static string GetDanweiFromYysProperty(string yysName)
         {
-            object obj = DBHelper.ExecuteScalar_Object_Other("select DanWei from YysProperty where name=@name", CommandType.Text,
+            object obj = DBHelper.ExecuteScalar_Object_Other("select DwName from YysProperty where name=@name", CommandType.Text,
                 new OleDbParameter[] { new OleDbParameter("@name", yysName ?? string.Empty) });
             if (obj != null)
             {

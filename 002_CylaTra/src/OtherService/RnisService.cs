@@ -82,16 +82,17 @@ namespace CylaTra.OtherService {
         static string ColumnNameToKey(string columnName, out string ys) {
             ys = string.Empty;
             // The checks run in this order and the first match wins. A column name holding more
-            // than one marker only gets the first marker stripped and labelled.
+            // than one marker only gets the first marker stripped and labelled; 未综合活动水平为中
+            // holds 未综合活动水平, so it is checked first.
             if (columnName.Contains(ComHelper.Rnis_Yys_hz.性别为女孕晚期.ToString())) {
                 ys = "（孕晚期）";
                 return columnName.Replace(ComHelper.Rnis_Yys_hz.性别为女孕晚期.ToString(), "").Trim();
-            } else if (columnName.Contains(ComHelper.Rnis_Yys_hz.未综合活动水平.ToString())) {
-                ys = "（轻）";
-                return columnName.Replace(ComHelper.Rnis_Yys_hz.未综合活动水平.ToString(), "").Trim();
             } else if (columnName.Contains(ComHelper.Rnis_Yys_hz.未综合活动水平为中.ToString())) {
                 ys = "（中）";
                 return columnName.Replace(ComHelper.Rnis_Yys_hz.未综合活动水平为中.ToString(), "").Trim();
+            } else if (columnName.Contains(ComHelper.Rnis_Yys_hz.未综合活动水平.ToString())) {
+                ys = "（轻）";
+                return columnName.Replace(ComHelper.Rnis_Yys_hz.未综合活动水平.ToString(), "").Trim();
             }
             // A column with no known marker gets an empty suffix and only surrounding whitespace
             // removed.
@@ -186,10 +187,9 @@ namespace CylaTra.OtherService {
             }
             OleDbParameter para = new OleDbParameter("@Personcategory", "%" + personName + "%");
             // The name is wrapped in % wildcards, so any Personcategory containing it matches.
-            // Among the matches, the row with the latest InitTime is chosen. InitTime must be
-            // convertible to datetime, or the query fails.
-            object rnisId = DBHelper.ExecuteScalar_Object_Other(@"select top 1 RNISInfoId from VW_RNISINFO where CONVERT(datetime,InitTime)=
-                                    (select MAX(CONVERT(datetime,InitTime)) RUPDATETIME
+            // Among the matches, the row with the latest InitTime is chosen.
+            object rnisId = DBHelper.ExecuteScalar_Object_Other(@"select top 1 RNISInfoId from VW_RNISINFO where InitTime=
+                                    (select MAX(InitTime) RUPDATETIME
                                     from VW_RNISINFO where Personcategory like @Personcategory)", CommandType.Text, new OleDbParameter[] { para });
             // A null result means no match, and it becomes an empty string rather than null.
             if (rnisId != null) {
