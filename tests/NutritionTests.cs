@@ -140,26 +140,13 @@ public class DishNutrientTests
         DBHelper.Execute("insert into Food1 (foodId, Z_Heat, Z_Protein) values (2, 50, 4)");
     }
 
-    static T OnOpenConnection<T>(System.Func<T> read)
-    {
-        DBHelper.OpenCon();
-        try
-        {
-            return read();
-        }
-        finally
-        {
-            DBHelper.CloseCon();
-        }
-    }
-
     [Fact]
     public void ADishSumsItsIngredientsPerHundredGrams()
     {
-        Assert.Equal(new Dictionary<string, double> { { "Z_Heat", 100 }, { "Z_Protein", 10 } }, OnOpenConnection(() => CaloryService.GetYysInfoByFoodId("1")));
-        Assert.Equal(new Dictionary<string, double> { { "Z_Heat", 0 }, { "Z_Protein", 0 } }, OnOpenConnection(() => CaloryService.GetYysInfoByFoodId("5")));
+        Assert.Equal(new Dictionary<string, double> { { "Z_Heat", 100 }, { "Z_Protein", 10 } }, TestDb.OnOpenConnection(() => CaloryService.GetYysInfoByFoodId("1")));
+        Assert.Equal(new Dictionary<string, double> { { "Z_Heat", 0 }, { "Z_Protein", 0 } }, TestDb.OnOpenConnection(() => CaloryService.GetYysInfoByFoodId("5")));
 
-        Dictionary<string, double> dish = OnOpenConnection(() => CaloryService.GetCaiyao_yysInfo("1,150", "2,10", ""));
+        Dictionary<string, double> dish = TestDb.OnOpenConnection(() => CaloryService.GetCaiyao_yysInfo("1,150", "2,10", ""));
         Assert.Equal(new Dictionary<string, double> { { "Z_Heat", 155 }, { "Z_Protein", 15.4 } }, dish);
 
         var totals = new Dictionary<string, double> { { "Z_Heat", 1 } };
@@ -173,12 +160,12 @@ public class DishNutrientTests
     [Fact]
     public void TheDishsValuesAreInsertedAndUpdated()
     {
-        DBHelper.Execute(OnOpenConnection(() => CaloryService.GetExecuteYysInfos_CY_SQL(false, true, 9, "1,150", "2,10", "")));
-        DBHelper.Execute(OnOpenConnection(() => CaloryService.GetExecuteYysInfos_CY_SQL(false, false, 9, "2,100", "", "")));
+        DBHelper.Execute(TestDb.OnOpenConnection(() => CaloryService.GetExecuteYysInfos_CY_SQL(false, true, 9, "1,150", "2,10", "")));
+        DBHelper.Execute(TestDb.OnOpenConnection(() => CaloryService.GetExecuteYysInfos_CY_SQL(false, false, 9, "2,100", "", "")));
         DataRow row = DBHelper.GetTable("select * from foodCaiYao1").Rows.Cast<DataRow>().Single();
         Assert.Equal(new object[] { 9, 155.0, 15.4 }, new[] { row["foodId"], row["Z_Heat"], row["Z_Protein"] });
 
-        DBHelper.Execute(OnOpenConnection(() => CaloryService.GetExecuteYysInfos_CY_SQL(true, true, 9, "1,50", "", "")));
+        DBHelper.Execute(TestDb.OnOpenConnection(() => CaloryService.GetExecuteYysInfos_CY_SQL(true, true, 9, "1,50", "", "")));
         row = DBHelper.GetTable("select * from foodCaiYao1").Rows.Cast<DataRow>().Single();
         Assert.Equal(new object[] { 9, 50.0, 5.0 }, new[] { row["foodId"], row["Z_Heat"], row["Z_Protein"] });
         Assert.Equal(50.0, DBHelper.ExecuteScalar1("select Z_Heat from foodCaiYao0 where foodId=9", CommandType.Text));
@@ -190,7 +177,7 @@ public class DishNutrientTests
         foreach (string text in new[] { "鸡蛋介绍", "", "葱介绍" })
             FoodService.AddFood(new Food { Name = "食物", XxJieshao = text });
         int[] ids = FoodService.GetAllFoods().Select(f => f.Id).ToArray();
-        string remark = OnOpenConnection(() => CaloryService.GetRemark_caiyao(ids[0] + ",100|" + ids[1] + ",5|" + ids[2] + ",5"));
+        string remark = TestDb.OnOpenConnection(() => CaloryService.GetRemark_caiyao(ids[0] + ",100|" + ids[1] + ",5|" + ids[2] + ",5"));
         Assert.Equal("鸡蛋介绍,葱介绍", remark);
         Assert.Equal("", CaloryService.GetRemark_caiyao(""));
     }

@@ -37,6 +37,27 @@ static class TestDb
     }
 
     /// <summary>
+    /// Runs a call of the _Other contract: on the shared connection, opened before and closed after.
+    /// </summary>
+    public static T OnOpenConnection<T>(Func<T> call)
+    {
+        DBHelper.OpenCon();
+        try
+        {
+            return call();
+        }
+        finally
+        {
+            DBHelper.CloseCon();
+        }
+    }
+
+    public static void OnOpenConnection(Action call)
+    {
+        OnOpenConnection(() => { call(); return 0; });
+    }
+
+    /// <summary>
     /// A service's record jobs: adds make(1) by add and make(2) by addOther on an open connection,
     /// reads both back, changes the first to make(3), deletes it as an object and the second by id.
     /// </summary>
@@ -44,15 +65,7 @@ static class TestDb
         Func<int, T> byId, Action<T> modify, Action<T> delete, Action<int> deleteById) where T : class
     {
         add(make(1));
-        DBHelper.OpenCon();
-        try
-        {
-            addOther(make(2));
-        }
-        finally
-        {
-            DBHelper.CloseCon();
-        }
+        OnOpenConnection(() => addOther(make(2)));
         IList<T> rows = all();
         Assert.Equal(2, rows.Count);
         int first = Id(rows[0]), second = Id(rows[1]);

@@ -27,29 +27,16 @@ public class UserInfoServiceTests
         };
     }
 
-    static void OnOpenConnection(Action action)
-    {
-        DBHelper.OpenCon();
-        try
-        {
-            action();
-        }
-        finally
-        {
-            DBHelper.CloseCon();
-        }
-    }
-
     [Fact]
     public void RecordsAreAddedReadModifiedAndDeleted()
     {
-        TestDb.RoundTrip(User, u => OnOpenConnection(() => UserInfoService.AddUserInfo(u)), UserInfoService.AddUserInfo,
+        TestDb.RoundTrip(User, u => TestDb.OnOpenConnection(() => UserInfoService.AddUserInfo(u)), UserInfoService.AddUserInfo,
             () => UserInfoService.GetAllUserInfos().Reverse().ToList(), UserInfoService.GetUserInfoById,
-            u => OnOpenConnection(() => UserInfoService.ModifyUserInfo(u)), UserInfoService.DeleteUserInfo, UserInfoService.DeleteUserInfoById);
+            u => TestDb.OnOpenConnection(() => UserInfoService.ModifyUserInfo(u)), UserInfoService.DeleteUserInfo, UserInfoService.DeleteUserInfoById);
 
-        OnOpenConnection(() => UserInfoService.AddUserInfo(User(1)));
+        TestDb.OnOpenConnection(() => UserInfoService.AddUserInfo(User(1)));
         int id = UserInfoService.GetAllUserInfos().Single().Id;
-        OnOpenConnection(() => UserInfoService.ModifyUserInfo(new UserInfo { Id = id, Name = "新名" }));
+        TestDb.OnOpenConnection(() => UserInfoService.ModifyUserInfo(new UserInfo { Id = id, Name = "新名" }));
         Assert.Equal("", DBHelper.ExecuteScalar1("select Address from T_UserInfo where Id=" + id, CommandType.Text));
     }
 
@@ -63,14 +50,14 @@ public class UserInfoServiceTests
             UserInfo user = User(i + 1);
             user.Name = names[i];
             user.Age = ages[i];
-            OnOpenConnection(() => UserInfoService.AddUserInfo(user));
+            TestDb.OnOpenConnection(() => UserInfoService.AddUserInfo(user));
         }
         DBHelper.Execute("update T_UserInfo set Yxfs=2 where Name='王五'");
         Assert.Equal(new[] { "张丽", "李四", "张三" }, UserInfoService.GetAllUserInfos().Select(u => u.Name));
         Assert.Equal(new[] { "李四" }, UserInfoService.GetUserInfosBySql("select * from T_UserInfo where Age=5").Select(u => u.Name));
 
         int id = 0;
-        OnOpenConnection(() =>
+        TestDb.OnOpenConnection(() =>
         {
             id = UserInfoService.GetUserIdByName("李四");
             Assert.Equal("李四", UserInfoService.GetUserInfoById_Other(id).Name);
@@ -98,7 +85,7 @@ public class UserInfoServiceTests
             UserInfo user = User(i + 2);
             user.Name = names[i];
             user.Age = ages[i];
-            OnOpenConnection(() => UserInfoService.AddUserInfo(user));
+            TestDb.OnOpenConnection(() => UserInfoService.AddUserInfo(user));
         }
 
         int xxCount = 0, pageCount = 0;
@@ -133,21 +120,13 @@ public class UserZiceInfoServiceTests
 
     static UserZiceInfo ById(int id)
     {
-        DBHelper.OpenCon();
-        try
-        {
-            return UserZiceInfoService.GetUserZiceInfoById(id);
-        }
-        finally
-        {
-            DBHelper.CloseCon();
-        }
+        return TestDb.OnOpenConnection(() => UserZiceInfoService.GetUserZiceInfoById(id));
     }
 
     [Fact]
     public void RecordsAreAddedReadModifiedAndDeleted()
     {
-        TestDb.RoundTrip(Assessment, a => { DBHelper.OpenCon(); UserZiceInfoService.AddUserZiceInfo(a); DBHelper.CloseCon(); },
+        TestDb.RoundTrip(Assessment, a => TestDb.OnOpenConnection(() => UserZiceInfoService.AddUserZiceInfo(a)),
             UserZiceInfoService.AddUserZiceInfo, UserZiceInfoService.GetAllUserZiceInfos, ById,
             UserZiceInfoService.ModifyUserZiceInfo, UserZiceInfoService.DeleteUserZiceInfo, UserZiceInfoService.DeleteUserZiceInfoById);
     }
