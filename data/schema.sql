@@ -291,9 +291,10 @@ CREATE TABLE ShipuAuto (
 );
 
 -- The recipe lists: ptName is the name of the recipe's PutoutId in spfl; doTypeName and
--- sanfaName are its two category ids (Fid, Sid), whose spfl names the list joins.
+-- sanfaName are its two category ids (Fid, Sid), whose spfl names the list joins; a 0 id
+-- (no category set) gives none.
 CREATE VIEW vi_shipu AS
-    SELECT s.*, p.name AS ptName, s.Fid AS doTypeName, s.Sid AS sanfaName
+    SELECT s.*, p.name AS ptName, NULLIF(s.Fid, 0) AS doTypeName, NULLIF(s.Sid, 0) AS sanfaName
     FROM Shipu s LEFT JOIN spfl p ON p.id = s.PutoutId;
 
 CREATE TABLE shipu_info (

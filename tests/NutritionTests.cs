@@ -133,11 +133,13 @@ public class DishNutrientTests
 {
     public DishNutrientTests()
     {
-        TestDb.Clear("YysProperty", "Food1", "foodCaiYao0", "foodCaiYao1", "food");
+        TestDb.Clear("YysProperty", "Food0", "Food1", "foodCaiYao0", "foodCaiYao1", "food");
         YysPropertyService.AddYysProperty(new YysProperty { Name = "能量", ZdName = "Z_Heat", DwName = "kcal" });
         YysPropertyService.AddYysProperty(new YysProperty { Name = "蛋白质", ZdName = "Z_Protein", DwName = "g" });
-        DBHelper.Execute("insert into Food1 (foodId, Z_Heat, Z_Protein) values (1, 100, 10)");
-        DBHelper.Execute("insert into Food1 (foodId, Z_Heat, Z_Protein) values (2, 50, 4)");
+        DBHelper.Execute("insert into Food0 (foodId, Z_Heat, Z_Protein) values (1, 100, 10)");
+        DBHelper.Execute("insert into Food0 (foodId, Z_Heat, Z_Protein) values (2, 50, 4)");
+        // The other platform's food 1 is not the food table's food 1.
+        DBHelper.Execute("insert into Food1 (foodId, Z_Heat, Z_Protein) values (1, 999, 99)");
     }
 
     [Fact]
@@ -318,11 +320,11 @@ public class RnisServiceTests
         Assert.Equal("正常", Bmi(40, 110, 7, "", true, out result, out bzWeight));
         Assert.Equal("", bzWeight);
 
-        // 11 to 16: age*2+8.
+        // 11 to 16: age*2+8; 1.194 and 1.35 times it fall between the bands' tops.
         Assert.Equal("偏瘦", Bmi(30, 150, 12, "", true, out result, out bzWeight));
         Assert.Equal("32", bzWeight);
-        Assert.Equal(new[] { "正常", "轻度肥胖", "中度肥胖", "重度肥胖" },
-            new double[] { 35, 40, 45, 60 }.Select(w => Bmi(w, 150, 12, "", true, out result, out bzWeight)));
+        Assert.Equal(new[] { "正常", "轻度肥胖", "轻度肥胖", "中度肥胖", "中度肥胖", "重度肥胖" },
+            new double[] { 35, 38.2, 40, 43.2, 45, 60 }.Select(w => Bmi(w, 150, 12, "", true, out result, out bzWeight)));
 
         // 17 to 59: BMI bands.
         Assert.Equal("超重", Bmi(70, 170, 30, "", true, out result, out bzWeight));

@@ -77,7 +77,7 @@ public class ShipuServiceTests
         Assert.Equal(new[] { "鸡汤", "白粥" }, page.Select(s => s.Name));
         SpImport millet = ShipuService.GetShipu("", -1, -1, 2, 2, ref xxCount, ref pageCount).Single();
         Assert.Equal(new[] { "小米粥", "原料", "生产", "早餐、粥类" }, new[] { millet.Name, millet.Type, millet.SpType, millet.Fl });
-        Assert.Equal(new[] { "", "材料", "早餐、" }, new[] { page[1].Type, page[1].SpType, page[1].Fl });
+        Assert.Equal(new[] { "", "材料", "早餐" }, new[] { page[1].Type, page[1].SpType, page[1].Fl });
         Assert.Equal(new[] { "小米粥" }, ShipuService.GetShipu("米", 1, 2, 5, 1, ref xxCount, ref pageCount).Select(s => s.Name));
         Assert.Equal(new[] { "鸡汤", "小米粥" }, ShipuService.GetShipu("", -1, 2, 5, 1, ref xxCount, ref pageCount).Select(s => s.Name));
 

@@ -188,13 +188,13 @@ namespace CylaTra.OtherService
                 string yysZdName = string.Empty;
 
                 // One scalar query runs per nutrient definition, so a food costs as many queries
-                // as there are nutrients. It reads Food1, the table that
-                // YysPropertyService.GetYysInfoByFoodId reads when isOther is empty.
+                // as there are nutrients. The ids are food-table ids, so it reads Food0, the table
+                // that the food list reads for a food of IsOther 0.
                 reader = DBHelper.GetReader_Other2(@"select * from  YysProperty", CommandType.Text);
                 while (reader.Read())
                 {
                     yysZdName = reader["zdName"].ToString();
-                    obj = DBHelper.ExecuteScalar_Object_Other(string.Format("select [{0}] from [Food1] where foodId=@foodId", yysZdName.Replace("]", "]]")), CommandType.Text,
+                    obj = DBHelper.ExecuteScalar_Object_Other(string.Format("select [{0}] from [Food0] where foodId=@foodId", yysZdName.Replace("]", "]]")), CommandType.Text,
                         new OleDbParameter[] { new OleDbParameter("@foodId", StringHelper.StringToInt(foodId)) });
                     yysValue = obj == null ? string.Empty : obj.ToString();
                     yysValueDouble = StringHelper.String2Double(yysValue);

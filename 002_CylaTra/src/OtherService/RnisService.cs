@@ -414,9 +414,9 @@ namespace CylaTra.OtherService {
         static string CalBmi(double bwt, double weight) {
             if (weight <= bwt * 1.19) {
                 return RnisService.TzPj.正常.ToString();
-            } else if (weight >= bwt * 1.2 && weight <= bwt * 1.3) {
+            } else if (weight <= bwt * 1.3) {
                 return RnisService.TzPj.轻度肥胖.ToString();
-            } else if (weight >= bwt * 1.4 && weight <= bwt * 1.5) {
+            } else if (weight <= bwt * 1.5) {
                 return RnisService.TzPj.中度肥胖.ToString();
             }
             return RnisService.TzPj.重度肥胖.ToString();
