@@ -58,8 +58,7 @@ public class DBHelperTests
     public void OtherFormsUseTheConnectionTheCallerOpened()
     {
         AddClass("谷类", 5);
-        DBHelper.OpenCon();
-        try
+        TestDb.OnOpenConnection(() =>
         {
             Assert.Equal(1, DBHelper.Execute_Other("update ShiWuFlTable set Sort=2", CommandType.Text));
             Assert.Equal(2, DBHelper.ExecuteScalar_Int_Other("select Sort from ShiWuFlTable", CommandType.Text));
@@ -73,11 +72,7 @@ public class DBHelperTests
             Assert.True(closing.Read());
             DBHelper.CloseReader(closing);
             Assert.Throws<InvalidOperationException>(() => DBHelper.Execute_Other("update ShiWuFlTable set Sort=3", CommandType.Text));
-        }
-        finally
-        {
-            DBHelper.CloseCon();
-        }
+        });
     }
 
     [Fact]
@@ -107,17 +102,12 @@ public class DBHelperTests
         Assert.Equal("OleDbException", ex.GetType().Name);
         Assert.Equal(2, DBHelper.GetScalar("select count(*) from ShiWuFlTable"));
 
-        DBHelper.OpenCon();
-        try
+        TestDb.OnOpenConnection(() =>
         {
             DBHelper.ExecuteSqlTran_Other(new List<string> { "insert into ShiWuFlTable (Name) values ('戊')" });
             Assert.ThrowsAny<Exception>(() => DBHelper.ExecuteSqlTran_Other(new List<string> { "delete from ShiWuFlTable", "update NoSuchTable set Name=''" }));
             Assert.Equal(3, DBHelper.ExecuteScalar_Int_Other("select count(*) from ShiWuFlTable", CommandType.Text));
-        }
-        finally
-        {
-            DBHelper.CloseCon();
-        }
+        });
     }
 
     [Fact]

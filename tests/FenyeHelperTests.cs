@@ -33,16 +33,11 @@ public class FenyeHelperTests
     {
         Assert.Equal(60, FenyeHelper.GetXxTotalCount("ShiWuFlTable", "Id", ""));
         Assert.Equal(45, FenyeHelper.GetXxTotalCount("ShiWuFlTable", "Id", "Type=1"));
-        DBHelper.OpenCon();
-        try
+        TestDb.OnOpenConnection(() =>
         {
             Assert.Equal(60, FenyeHelper.GetXxTotalCount_Other("ShiWuFlTable", "Id", null));
             Assert.Equal(15, FenyeHelper.GetXxTotalCount_Other("ShiWuFlTable", "Id", "Type=0"));
-        }
-        finally
-        {
-            DBHelper.CloseCon();
-        }
+        });
     }
 
     // Pages 1, 2, 4 and 5 of 5 reach PageView_Com's four branches: first, first half, second half, last.
@@ -64,16 +59,11 @@ public class FenyeHelperTests
         Assert.Equal(expected, table.Rows.Cast<DataRow>().Select(r => (int)r["Id"]).ToList());
 
         Assert.Equal(expected, ReadIds(FenyeHelper.PageView_Reader("ShiWuFlTable", "Id,Name", "Id", "Type=1", "", ascending, 10, page, 5, 45)));
-        DBHelper.OpenCon();
-        try
+        TestDb.OnOpenConnection(() =>
         {
             Assert.Equal(expected, ReadIds(FenyeHelper.PageView_Reader_Other2("ShiWuFlTable", "Id,Name", "Id", "Type=1", "", ascending, 10, page, 5, 45)));
             Assert.Equal(expected, ReadIds(FenyeHelper.PageView_Reader_Other("ShiWuFlTable", "Id,Name", "Id", "Type=1", "", ascending, 10, page, 5, 45)));
-        }
-        finally
-        {
-            DBHelper.CloseCon();
-        }
+        });
     }
 
     static List<int> ReadIds(dynamic reader)

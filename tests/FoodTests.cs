@@ -31,9 +31,7 @@ public class FoodServiceTests
         Food egg = NewFood("鸡蛋", 1);
         FoodService.AddFood(egg);
         Assert.Equal(0, egg.IsOther);
-        DBHelper.OpenCon();
-        FoodService.AddFood(NewFood("鸭蛋", 2), true);
-        DBHelper.CloseCon();
+        TestDb.OnOpenConnection(() => FoodService.AddFood(NewFood("鸭蛋", 2), true));
 
         IList<Food> all = FoodService.GetAllFoods();
         Assert.Equal(new[] { "鸡蛋", "鸭蛋" }, all.Select(f => f.Name));
@@ -46,17 +44,12 @@ public class FoodServiceTests
         changed.Id = read.Id;
         changed.IsOther = 1;
         changed.IsShouchang = 1;
-        DBHelper.OpenCon();
-        try
+        TestDb.OnOpenConnection(() =>
         {
             FoodService.ModifyFood(changed);
             TestDb.AssertSameProperties(changed, FoodService.GetFoodById_Other(read.Id));
             Assert.Null(FoodService.GetFoodById_Other(-1));
-        }
-        finally
-        {
-            DBHelper.CloseCon();
-        }
+        });
 
         FoodService.DeleteFood(changed);
         FoodService.DeleteFoodById(all[1].Id);
@@ -68,9 +61,8 @@ public class FoodServiceTests
     {
         FoodService.AddFood(NewFood("米饭", 0));
         FoodService.AddFood(NewFood("鸡蛋", 1));
-        int id;
-        DBHelper.OpenCon();
-        try
+        int id = 0;
+        TestDb.OnOpenConnection(() =>
         {
             id = FoodService.GetFoodIdByFoodName("鸡蛋");
             Assert.NotEqual(0, id);
@@ -88,11 +80,7 @@ public class FoodServiceTests
             Assert.Equal(new[] { id, 1 }, new[] { food.Id, food.Type });
             Assert.Null(FoodService.GetFoodId_TypeByFoodName("鸭蛋", new Food()));
             Assert.Null(FoodService.GetFoodId_TypeByFoodName("鸡蛋", null));
-        }
-        finally
-        {
-            DBHelper.CloseCon();
-        }
+        });
         Assert.Equal(id, FoodService.GetIdByFoodName("鸡蛋", -1, false));
         Assert.Equal("7,50|8,20", FoodService.GetFood_yuanliaoStrByFoodId(id.ToString()));
     }
@@ -225,9 +213,7 @@ public class Food_OtherServiceTests
         Food egg = FoodServiceTests.NewFood("鸡蛋", 1);
         Food_OtherService.AddFood(egg);
         Assert.Equal(1, egg.IsOther);
-        DBHelper.OpenCon();
-        Food_OtherService.AddFood(FoodServiceTests.NewFood("鸭蛋", 2), true);
-        DBHelper.CloseCon();
+        TestDb.OnOpenConnection(() => Food_OtherService.AddFood(FoodServiceTests.NewFood("鸭蛋", 2), true));
 
         IList<Food> all = Food_OtherService.GetAllFoods();
         Assert.Equal(new[] { "鸡蛋", "鸭蛋" }, all.Select(f => f.Name));
@@ -239,17 +225,12 @@ public class Food_OtherServiceTests
         var changed = new Food { Id = all[0].Id, Name = "土鸡蛋", Type = 3 };
         Food_OtherService.ModifyFood(changed);
         Assert.Equal("", DBHelper.ExecuteScalar1("select BieName from Food_Other where Id=" + changed.Id, System.Data.CommandType.Text));
-        DBHelper.OpenCon();
-        try
+        TestDb.OnOpenConnection(() =>
         {
             Food read = Food_OtherService.GetFoodById_Other(changed.Id);
             Assert.Equal(new object[] { "土鸡蛋", 3, "", 0 }, new object[] { read.Name, read.Type, read.Weight, read.IsOther });
             Assert.Null(Food_OtherService.GetFoodById_Other(-1));
-        }
-        finally
-        {
-            DBHelper.CloseCon();
-        }
+        });
 
         Food_OtherService.DeleteFood(changed);
         Food_OtherService.DeleteFoodById(all[1].Id);
@@ -261,9 +242,8 @@ public class Food_OtherServiceTests
     {
         Food_OtherService.AddFood(FoodServiceTests.NewFood("米饭", 0));
         Food_OtherService.AddFood(FoodServiceTests.NewFood("鸡蛋", 1));
-        int id;
-        DBHelper.OpenCon();
-        try
+        int id = 0;
+        TestDb.OnOpenConnection(() =>
         {
             id = Food_OtherService.GetFoodIdByFoodName("鸡蛋");
             Assert.NotEqual(0, id);
@@ -279,11 +259,7 @@ public class Food_OtherServiceTests
             Assert.Equal(new[] { id, 1 }, new[] { food.Id, food.Type });
             Assert.Null(Food_OtherService.GetFoodId_TypeByFoodName("鸭蛋", new Food()));
             Assert.Null(Food_OtherService.GetFoodId_TypeByFoodName("鸡蛋", null));
-        }
-        finally
-        {
-            DBHelper.CloseCon();
-        }
+        });
         Assert.Equal("葱", Food_OtherService.GetFood_yuanliaoStrByFoodId(id.ToString()));
         Food_OtherService.UpdateFood_ShouchangState(id.ToString(), 1);
         Assert.Equal(1, Food_OtherService.GetFoodById(id).IsShouchang);
@@ -337,10 +313,11 @@ public class ShiwuClassServiceTests
     public void RecordsAreAddedReadModifiedAndDeleted()
     {
         ShiwuClass grain = Add("谷类", 0, 1, 0, 2);
-        DBHelper.OpenCon();
-        ShiwuClassService.AddShiwuClass(new ShiwuClass { Name = "蔬菜", Sort = 2 }, true);
-        Assert.NotEqual(0, ShiwuClassService.GetShiwuClassIdByName_Other("蔬菜"));
-        DBHelper.CloseCon();
+        TestDb.OnOpenConnection(() =>
+        {
+            ShiwuClassService.AddShiwuClass(new ShiwuClass { Name = "蔬菜", Sort = 2 }, true);
+            Assert.NotEqual(0, ShiwuClassService.GetShiwuClassIdByName_Other("蔬菜"));
+        });
 
         TestDb.AssertSameProperties(grain, ShiwuClassService.GetShiwuClassById(grain.Id));
         Assert.Null(ShiwuClassService.GetShiwuClassById(-1));
@@ -373,18 +350,13 @@ public class ShiwuClassServiceTests
         Assert.Equal(new[] { "面食", "稻米" }, ShiwuClassService.GetShiwuClassesBySql(ShiwuClassService.GetShowFlSql(grain.Id, -1)).Select(c => c.Name));
         Assert.Equal(new[] { "蔬菜", "谷类" }, ShiwuClassService.GetShiwuClassesBySql(ShiwuClassService.GetShowFlSql(0, -1)).Select(c => c.Name));
 
-        DBHelper.OpenCon();
-        try
+        TestDb.OnOpenConnection(() =>
         {
             int rice = ShiwuClassService.GetShiwuClassIdByName_Other("稻米");
             Assert.Equal(grain.Id, ShiwuClassService.GetFatherIdByCid_Other(rice.ToString()));
             Assert.Equal("稻米", ShiwuClassService.GetShiwuClassNameById(rice.ToString()));
             Assert.Equal("", ShiwuClassService.GetShiwuClassNameById("-1"));
-        }
-        finally
-        {
-            DBHelper.CloseCon();
-        }
+        });
     }
 
     [Fact]

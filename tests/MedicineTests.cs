@@ -29,18 +29,13 @@ public class MedicineClassServiceTests
         int id = MedicineClassService.GetMedicineClassIdByName("补益药");
         Assert.NotEqual(0, id);
         Assert.Equal(0, MedicineClassService.GetMedicineClassIdByName("无"));
-        DBHelper.OpenCon();
-        try
+        TestDb.OnOpenConnection(() =>
         {
             Assert.Equal(id, MedicineClassService.GetMedicineClassIdByName("补益药", true));
             Assert.Equal("补益药", MedicineClassService.GetMedicineClassNameById(id.ToString()));
             Assert.Equal("", MedicineClassService.GetMedicineClassNameById("-1"));
             Assert.Equal("", MedicineClassService.GetMedicineClassNameById("补益"));
-        }
-        finally
-        {
-            DBHelper.CloseCon();
-        }
+        });
     }
 }
 
@@ -84,15 +79,10 @@ public class Ch_yaocaiServiceTests
         Assert.NotEqual(0, id);
         Assert.Equal(id, Ch_yaocaiService.GetIdByYaocaiName("棒槌", false));
         Assert.Equal(0, Ch_yaocaiService.GetIdByYaocaiName("自建参", false));
-        DBHelper.OpenCon();
-        try
+        TestDb.OnOpenConnection(() =>
         {
             Assert.Equal(id, Ch_yaocaiService.GetIdByYaocaiName("棒槌", true));
-        }
-        finally
-        {
-            DBHelper.CloseCon();
-        }
+        });
         DBHelper.Execute(Ch_yaocaiService.GetDelCh_yaocaiSql(id));
         Assert.Null(Ch_yaocaiService.GetCh_yaocaiById(id));
     }
@@ -208,9 +198,7 @@ public class Baojian_SwServiceTests
         Assert.Equal(new[] { "蜂胶", "蜂蜜" }, Baojian_SwService.GetBaoJian_SwInfosList("fj", 2, 1, ref xxCount, ref pageCount).Select(p => p.Name).Concat(
             Baojian_SwService.GetBaoJian_SwInfosList("蜂蜜", 2, 1, ref xxCount, ref pageCount).Select(p => p.Name)));
 
-        DBHelper.OpenCon();
-        int id = Baojian_SwService.GetBaojian_SwIdByFoodName("蜂胶");
-        DBHelper.CloseCon();
+        int id = TestDb.OnOpenConnection(() => Baojian_SwService.GetBaojian_SwIdByFoodName("蜂胶"));
         DBHelper.Execute(Baojian_SwService.GetDelBaoJian_SwSql(id));
         Assert.Equal(new[] { "蜂蜜", "鱼油" }, Baojian_SwService.GetAllBaojian_Sws().Select(p => p.Name));
     }
@@ -270,9 +258,7 @@ public class YaoshanServiceTests
         Assert.Equal(new[] { "山药粥" }, YaoshanService.GetYaoshanInfosList("sy", 2, 1, ref xxCount, ref pageCount).Select(d => d.Name));
 
         int id = YaoshanService.GetIdByYaoshanName("红枣粥", false);
-        DBHelper.OpenCon();
-        Assert.Equal(id, YaoshanService.GetIdByYaoshanName("红枣粥", true));
-        DBHelper.CloseCon();
+        Assert.Equal(id, TestDb.OnOpenConnection(() => YaoshanService.GetIdByYaoshanName("红枣粥", true)));
         DBHelper.Execute(YaoshanService.GetDelYaoshanSql(id));
         Assert.Null(YaoshanService.GetYaoshanById(id));
     }

@@ -40,8 +40,7 @@ public class YysPropertyServiceTests
     {
         Nutrient("能量", "Z_Heat", "kcal", 1);
         Nutrient("维生素A", "Z_VitA", "μg", 9);
-        DBHelper.OpenCon();
-        try
+        TestDb.OnOpenConnection(() =>
         {
             Assert.Equal("Z_Heat", YysPropertyService.GetZdNameFromYysProperty("能量"));
             Assert.Equal("", YysPropertyService.GetZdNameFromYysProperty("无"));
@@ -52,11 +51,7 @@ public class YysPropertyServiceTests
             Assert.Equal("", YysPropertyService.GetYysNameFromYysProperty("Z_None"));
             Assert.Equal("kcal", YysPropertyService.GetDanweiFromYysProperty("能量"));
             Assert.Equal("", YysPropertyService.GetDanweiFromYysProperty("无"));
-        }
-        finally
-        {
-            DBHelper.CloseCon();
-        }
+        });
     }
 
     [Fact]
@@ -70,8 +65,7 @@ public class YysPropertyServiceTests
         DBHelper.Execute("insert into Food1 (foodId, Z_Heat, Z_Protein) values (7, 144, 13.3)");
         DBHelper.Execute("insert into Food0 (foodId, Z_Heat, Z_Protein) values (7, 99, 1)");
 
-        DBHelper.OpenCon();
-        try
+        TestDb.OnOpenConnection(() =>
         {
             IList<Yys_FoodAdd> added = YysPropertyService.GetYys_FoodAddByYysType(1, 7, "");
             Assert.Equal(new[] { "能量|kcal|Z_Heat|144", "蛋白质|g|Z_Protein|13.3" }, added.Select(a => string.Join("|", a.YysName, a.Danwei, a.ZdName, a.Weight)));
@@ -82,11 +76,7 @@ public class YysPropertyServiceTests
             Assert.Equal("", YysPropertyService.GetYysInfoByFoodId("Z_Heat", 8, "1"));
 
             Assert.Equal(new[] { "能量", "能量", "蛋白质" }, YysPropertyService.GetYys_FoodAddByYysType2(1, 0, "").Select(v => v.YysName));
-        }
-        finally
-        {
-            DBHelper.CloseCon();
-        }
+        });
         IList<Yys_FoodView> view = YysPropertyService.GetYys_FoodAddByYysType2(1, 7, "1");
         Assert.Equal(new[] { "144kcal", "144kcal", "13.3g" }, view.Select(v => v.YysWeight));
     }
@@ -152,10 +142,11 @@ public class DishNutrientTests
         Assert.Equal(new Dictionary<string, double> { { "Z_Heat", 155 }, { "Z_Protein", 15.4 } }, dish);
 
         var totals = new Dictionary<string, double> { { "Z_Heat", 1 } };
-        DBHelper.OpenCon();
-        CaloryService.DoGetCaiyao_yysInfo(new Dictionary<string, double> { { "2", 50 } }, totals);
-        CaloryService.DoGetCaiyao_yysInfo(null, totals);
-        DBHelper.CloseCon();
+        TestDb.OnOpenConnection(() =>
+        {
+            CaloryService.DoGetCaiyao_yysInfo(new Dictionary<string, double> { { "2", 50 } }, totals);
+            CaloryService.DoGetCaiyao_yysInfo(null, totals);
+        });
         Assert.Equal(new Dictionary<string, double> { { "Z_Heat", 26 }, { "Z_Protein", 2 } }, totals);
     }
 
@@ -236,8 +227,7 @@ public class RnisServiceTests
         string fixedHeat = AddRnis("甲", "2024", 2000, "", 40, 0).ToString();
         string perKg = AddRnis("乙", "2024", 0, "成人", 40, 2400).ToString();
         string uncapped = AddRnis("丙", "2024", 0, "成人", 40, 0).ToString();
-        DBHelper.OpenCon();
-        try
+        TestDb.OnOpenConnection(() =>
         {
             Assert.Equal(2000, RnisService.GetRNISInfo_Heat(fixedHeat, 70));
             Assert.Equal(2000, RnisService.GetRNISInfo_Heat(perKg, 50));
@@ -245,11 +235,7 @@ public class RnisServiceTests
             Assert.Equal(2800, RnisService.GetRNISInfo_Heat(uncapped, 70));
             Assert.Equal(0, RnisService.GetRNISInfo_Heat("-1", 70));
             Assert.Equal(0, RnisService.GetRNISInfo_Heat("", 70));
-        }
-        finally
-        {
-            DBHelper.CloseCon();
-        }
+        });
     }
 
     [Fact]
@@ -258,8 +244,7 @@ public class RnisServiceTests
         AddRnis("男背景18~44岁轻身体活动水平", "2020-01-01 08:00:00", 0, "", 0, 0);
         int newest = AddRnis("男背景18~44岁轻身体活动水平", "2024-05-01 08:00:00", 0, "", 0, 0);
         AddRnis("女背景18~44岁轻身体活动水平", "2025-01-01 08:00:00", 0, "", 0, 0);
-        DBHelper.OpenCon();
-        try
+        TestDb.OnOpenConnection(() =>
         {
             Assert.Equal(newest.ToString(), RnisService.GetRnisInfoIdByPersonName("男背景18~44岁"));
             Assert.Equal("", RnisService.GetRnisInfoIdByPersonName("儿童"));
@@ -267,11 +252,7 @@ public class RnisServiceTests
             Assert.Equal("男背景18~44岁轻身体活动水平", RnisService.GetPersonNameByRnisInfoId(newest.ToString()));
             Assert.Equal("", RnisService.GetPersonNameByRnisInfoId("-1"));
             Assert.Equal("", RnisService.GetPersonNameByRnisInfoId(null));
-        }
-        finally
-        {
-            DBHelper.CloseCon();
-        }
+        });
     }
 
     [Fact]

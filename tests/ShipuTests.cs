@@ -39,9 +39,7 @@ public class ShipuServiceTests
     {
         foreach (string name in new[] { "甲", "乙", "丙", "丁" })
             ShipuService.AddShipu(new Shipu { Name = name });
-        DBHelper.OpenCon();
-        int[] ids = new[] { "甲", "乙", "丙", "丁" }.Select(ShipuService.GetShipuIdByName).ToArray();
-        DBHelper.CloseCon();
+        int[] ids = TestDb.OnOpenConnection(() => new[] { "甲", "乙", "丙", "丁" }.Select(ShipuService.GetShipuIdByName).ToArray());
         DBHelper.Execute("update Shipu set 本库=1 where Id=" + ids[0]);
         DBHelper.Execute("insert into ShipuAuto (UserShipuId) values (" + ids[1] + ")");
         DBHelper.Execute("insert into ShipuAuto (UserShipuId) values (" + ids[3] + ")");
@@ -148,15 +146,10 @@ public class ShipuClassServiceTests
         ShipuClassService.AddShipuClass(new ShipuClass { Name = "午餐", FatherId = 1 });
         Assert.Equal(new[] { "午餐" }, ShipuClassService.GetShipuClassesBySql("select * from ShipuClass where 父类ID=1").Select(c => c.Name));
         int lunch = ShipuClassService.GetAllShipuClasses()[1].Id;
-        DBHelper.OpenCon();
-        try
+        TestDb.OnOpenConnection(() =>
         {
             Assert.Equal(lunch, ShipuClassService.GetShipuClassIdByName_Other("午餐"));
             Assert.Equal(0, ShipuClassService.GetShipuClassIdByName_Other(null));
-        }
-        finally
-        {
-            DBHelper.CloseCon();
-        }
+        });
     }
 }

@@ -134,13 +134,14 @@ public class UserZiceInfoServiceTests
     [Fact]
     public void AUsersAssessmentIsFoundAndChangedByUserId()
     {
-        DBHelper.OpenCon();
-        UserZiceInfoService.AddUserZiceInfo(Assessment(1));
-        UserZiceInfoService.AddUserZiceInfo(Assessment(2));
         UserZiceInfo changed = Assessment(3);
         changed.UserId = 2;
-        UserZiceInfoService.ModifyUserZiceInfoByUserId(changed);
-        DBHelper.CloseCon();
+        TestDb.OnOpenConnection(() =>
+        {
+            UserZiceInfoService.AddUserZiceInfo(Assessment(1));
+            UserZiceInfoService.AddUserZiceInfo(Assessment(2));
+            UserZiceInfoService.ModifyUserZiceInfoByUserId(changed);
+        });
 
         TestDb.AssertSameProperties(changed, UserZiceInfoService.GetUserZiceInfoByUserId(2), "Id");
         TestDb.AssertSameProperties(Assessment(1), UserZiceInfoService.GetUserZiceInfoByUserId(1), "Id");
@@ -149,16 +150,11 @@ public class UserZiceInfoServiceTests
 
         DBHelper.Execute("insert into PingCePerson (UserId) values (2)");
         int person = DBHelper.GetScalar("select Id from PingCePerson");
-        DBHelper.OpenCon();
-        try
+        TestDb.OnOpenConnection(() =>
         {
             Assert.Equal(person, UserZiceInfoService.GetPcPersonByUserId(2));
             Assert.Equal(0, UserZiceInfoService.GetPcPersonByUserId(1));
-        }
-        finally
-        {
-            DBHelper.CloseCon();
-        }
+        });
     }
 }
 
