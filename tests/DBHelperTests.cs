@@ -113,6 +113,7 @@ public class DBHelperTests
     [Fact]
     public void ColumnsAreAddedAndDropped()
     {
+        Assert.Equal(0, DBHelper.GetMaxID("Sort", "ShiWuFlTable"));
         AddClass("谷类", 5);
         AddClass("薯类", 8);
         DBHelper.AddColumn("Note", "ShiWuFlTable");

@@ -41,6 +41,7 @@ public class FenyeHelperTests
     }
 
     // Pages 1, 2, 4 and 5 of 5 reach PageView_Com's four branches: first, first half, second half, last.
+    // The condition's OR must stay inside it.
     [Theory]
     [InlineData(1, true)]
     [InlineData(2, true)]
@@ -55,14 +56,14 @@ public class FenyeHelperTests
         IEnumerable<int> ordered = ascending ? typeOneIds : Enumerable.Reverse(typeOneIds);
         List<int> expected = ordered.Skip((page - 1) * 10).Take(10).ToList();
 
-        DataTable table = FenyeHelper.PageView_Table("ShiWuFlTable", "Id,Name", "Id", "Type=1", "", ascending, 10, page, 5, 45);
+        DataTable table = FenyeHelper.PageView_Table("ShiWuFlTable", "Id,Name", "Id", "Type=2 or Type=1", "", ascending, 10, page, 5, 45);
         Assert.Equal(expected, table.Rows.Cast<DataRow>().Select(r => (int)r["Id"]).ToList());
 
-        Assert.Equal(expected, ReadIds(FenyeHelper.PageView_Reader("ShiWuFlTable", "Id,Name", "Id", "Type=1", "", ascending, 10, page, 5, 45)));
+        Assert.Equal(expected, ReadIds(FenyeHelper.PageView_Reader("ShiWuFlTable", "Id,Name", "Id", "Type=2 or Type=1", "", ascending, 10, page, 5, 45)));
         TestDb.OnOpenConnection(() =>
         {
-            Assert.Equal(expected, ReadIds(FenyeHelper.PageView_Reader_Other2("ShiWuFlTable", "Id,Name", "Id", "Type=1", "", ascending, 10, page, 5, 45)));
-            Assert.Equal(expected, ReadIds(FenyeHelper.PageView_Reader_Other("ShiWuFlTable", "Id,Name", "Id", "Type=1", "", ascending, 10, page, 5, 45)));
+            Assert.Equal(expected, ReadIds(FenyeHelper.PageView_Reader_Other2("ShiWuFlTable", "Id,Name", "Id", "Type=2 or Type=1", "", ascending, 10, page, 5, 45)));
+            Assert.Equal(expected, ReadIds(FenyeHelper.PageView_Reader_Other("ShiWuFlTable", "Id,Name", "Id", "Type=2 or Type=1", "", ascending, 10, page, 5, 45)));
         });
     }
 

@@ -85,7 +85,7 @@ public class StringHelperTests
         Assert.Equal("", StringHelper.InputTexts(null));
         Assert.Equal("table x", StringHelper.InputTexts(" <p>drop table x;</p> -- "));
         Assert.Equal("OLi", StringHelper.InputTexts("<b>O'Li</b>"));
-        Assert.Equal("ion", StringHelper.InputTexts("selection"));
+        Assert.Equal("selection", StringHelper.InputTexts("selection"));
     }
 }
 
@@ -95,8 +95,8 @@ public class ComHelperTests
     public void FunStrTakesOutScriptsAndSqlWords()
     {
         Assert.Equal("鸡蛋", ComHelper.FunStr("  <SCRIPT>x</script>鸡蛋 select null "));
-        // As written, the keyword filter also takes "or" and "and" out of words.
-        Assert.Equal("Popcn  bread", ComHelper.FunStr("Popcorn and bread"));
+        // Keywords go only as whole words, not out of other words.
+        Assert.Equal("Popcorn  fromage", ComHelper.FunStr("Popcorn and fromage"));
     }
 
     [Fact]
@@ -270,5 +270,19 @@ public class CloneHelperTests
         var copy = (Food)CloneHelper.Clone(food);
         Assert.NotSame(food, copy);
         Assert.Equal(new object[] { 3, "鸡蛋", 1, "50", null }, new object[] { copy.Id, copy.Name, copy.Type, copy.Weight, copy.Zuofa });
+    }
+
+    [Fact]
+    public void PropertiesWithNoSetterAreLeftToTheCopy()
+    {
+        var copy = (Portion)CloneHelper.Clone(new Portion { Name = "鸡蛋", Grams = 50 });
+        Assert.Equal("鸡蛋50", copy.Label);
+    }
+
+    public class Portion
+    {
+        public string Name { get; set; }
+        public int Grams { get; set; }
+        public string Label { get { return Name + Grams; } }
     }
 }

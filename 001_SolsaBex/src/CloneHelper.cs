@@ -24,6 +24,7 @@ namespace SolsaBex
 
                 foreach (PropertyInfo property in type.GetProperties())
                 {
+                    if (!property.CanWrite || property.GetIndexParameters().Length > 0) continue;
                     object originalValue = property.GetValue(cloneObj, null);
                     property.SetValue(retobj, originalValue, null);
                 }

@@ -276,20 +276,20 @@ namespace SolsaBex
             //去掉script脚本
             str = FilterScript(str);
             str = Security.SqlKeywordFilter.RemoveSqlKeywords(str);
-            str = str.Replace("declare", "");
-            str = str.Replace("master", "");
-            str = str.Replace("truncate", "");
-            str = str.Replace("net user", "");
-            str = str.Replace("xp_cmdshell", "");
-            str = str.Replace("exec master", "");
-            str = str.Replace("netlocalgroup administrators", "");
-            str = str.Replace("from", "");
-            str = str.Replace("select", "");
-            str = str.Replace("update", "");
-            str = str.Replace("insert", "");
-            str = str.Replace("delete", "");
+            str = Regex.Replace(str, @"\bdeclare\b", "");
+            str = Regex.Replace(str, @"\bmaster\b", "");
+            str = Regex.Replace(str, @"\btruncate\b", "");
+            str = Regex.Replace(str, @"\bnet user\b", "");
+            str = Regex.Replace(str, @"\bxp_cmdshell\b", "");
+            str = Regex.Replace(str, @"\bexec master\b", "");
+            str = Regex.Replace(str, @"\bnetlocalgroup administrators\b", "");
+            str = Regex.Replace(str, @"\bfrom\b", "");
+            str = Regex.Replace(str, @"\bselect\b", "");
+            str = Regex.Replace(str, @"\bupdate\b", "");
+            str = Regex.Replace(str, @"\binsert\b", "");
+            str = Regex.Replace(str, @"\bdelete\b", "");
             //去掉null和空格
-            str = str.Replace("null", "");
+            str = Regex.Replace(str, @"\bnull\b", "");
             str = str.Trim();
             return str;
         }
@@ -622,7 +622,7 @@ namespace Security
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string RemoveSqlKeywords(string Text)
         {
-            Text = System.Text.RegularExpressions.Regex.Replace(Text, STRREG, "", RegexOptions.IgnoreCase);
+            Text = System.Text.RegularExpressions.Regex.Replace(Text, "\\b(?:" + STRREG + ")(?:(?<=\\()|\\b)", "", RegexOptions.IgnoreCase);
             return Text;
         }
     }

@@ -54,7 +54,7 @@ namespace SolsaBex
             XmlNode xNode;
             XmlElement xElem1;
             XmlElement xElem2;
-            xNode = xDoc.SelectSingleNode("//appSettings");
+            xNode = xDoc.SelectSingleNode("//appSettings") ?? xDoc.DocumentElement.AppendChild(xDoc.CreateElement("appSettings"));
 
             xElem1 = (XmlElement)xNode.SelectSingleNode("//add[@key='" + AppKey + "']");
             if (xElem1 != null)
@@ -70,6 +70,7 @@ namespace SolsaBex
             }
 
             xDoc.Save(Configpath);
+            ConfigurationManager.RefreshSection("appSettings");
 
         }
     }

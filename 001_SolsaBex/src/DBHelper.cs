@@ -115,8 +115,7 @@ namespace SolsaBex
         public static int GetMaxID(string FieldName, string TableName)
         {
             // Names are joined straight into the SQL, so callers must pass plain table and field
-            // names. An empty table gives a null Max, which ExecuteScalar turns into 0 only when
-            // the provider returns null rather than DBNull.
+            // names. An empty table gives a null Max, which ExecuteScalar turns into 0.
             string strSql = "SELECT Max(" + FieldName + ") FROM " + TableName;
 
             try
@@ -240,14 +239,14 @@ namespace SolsaBex
         }
 
         /// <summary>
-        /// A null result gives 0; Convert.ToInt32 throws when the value is DBNull or cannot be
+        /// A null or DBNull result gives 0; Convert.ToInt32 throws when the value cannot be
         /// converted to an integer.
         /// </summary>
         public static int ExecuteScalar(string sql, CommandType comType, params OleDbParameter[] sqlParams)
         {
             object obj = ExecuteScalar1(sql, comType, sqlParams);
 
-            if (obj != null)
+            if (obj != null && obj != DBNull.Value)
                 return Convert.ToInt32(obj);
             return 0;
         }

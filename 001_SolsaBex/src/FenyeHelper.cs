@@ -282,7 +282,7 @@ namespace SolsaBex
 
                   xunhuan.Append(" order by ").Append(primaryKey).Append(" ").Append(Order(ascending)).Append(") as T)");
                   if (condition != string.Empty)
-                      xunhuan.Append(" and ").Append(condition);
+                      xunhuan.Append(" and (").Append(condition).Append(")");
 
                   xunhuan.Append(" order by ").Append(primaryKey).Append(" ").Append(Order(ascending));
               }
@@ -300,7 +300,7 @@ namespace SolsaBex
 
                   xunhuan.Append(" order by ").Append(primaryKey).Append(" ").Append(Order(!ascending)).Append(") as T)");
                   if (condition != string.Empty)
-                      xunhuan.Append(" and ").Append(condition);
+                      xunhuan.Append(" and (").Append(condition).Append(")");
 
                   xunhuan.Append(" order by ").Append(primaryKey).Append(" ").Append(Order(!ascending));
                   xunhuan.Append(") as TT order by ").Append(primaryKey).Append(" ").Append(Order(ascending));
