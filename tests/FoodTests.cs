@@ -213,7 +213,8 @@ public class Food_OtherServiceTests
         Food egg = FoodServiceTests.NewFood("鸡蛋", 1);
         Food_OtherService.AddFood(egg);
         Assert.Equal(1, egg.IsOther);
-        TestDb.OnOpenConnection(() => Food_OtherService.AddFood(FoodServiceTests.NewFood("鸭蛋", 2), true));
+        // Text left null is stored too.
+        TestDb.OnOpenConnection(() => Food_OtherService.AddFood(new Food { Name = "鸭蛋", Type = 2 }, true));
 
         IList<Food> all = Food_OtherService.GetAllFoods();
         Assert.Equal(new[] { "鸡蛋", "鸭蛋" }, all.Select(f => f.Name));

@@ -212,7 +212,7 @@ public class OptionListTests
         Assert.Equal("温", ShiliaoPartService.GetSixingOrWuwei("温热", ShiliaoPartService.GetSixingArray()));
         // The array order decides: 苦 is listed before 甘.
         Assert.Equal("苦", ShiliaoPartService.GetSixingOrWuwei("味甘微苦", ShiliaoPartService.GetWuweiArray()));
-        Assert.Equal("", ShiliaoPartService.GetSixingOrWuwei("平", ShiliaoPartService.GetSixingArray()));
+        Assert.Equal("平", ShiliaoPartService.GetSixingOrWuwei("性平", ShiliaoPartService.GetSixingArray()));
     }
 }
 

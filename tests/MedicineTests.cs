@@ -162,7 +162,7 @@ public class Baojian_SwServiceTests
             AddTime = "2024-01-0" + n, BieName = "别名" + n, Bjgl = "功效" + n, Cpjs = "介绍" + n, Cptd = "特点" + n, Fid = n.ToString(), Guige = "规格" + n,
             Image = n + ".png", IsShouchang = n % 2, IsSys = 1, Name = "品" + n, Notice = "注意" + n, Pfzc = "配方" + n, Pro_area = "产地" + n,
             Pzwh = "文号" + n, Saveff = "贮藏" + n, Sbdw = "单位" + n, Shoupin = "P" + n, Sid = (n + 1).ToString(), Syff = "用法" + n,
-            SyPerson = "人群" + n, Type = n, Weight = 2.5m
+            SyPerson = "人群" + n, Type = n, Weight = n + 0.5m
         };
     }
 
@@ -245,6 +245,7 @@ public class YaoshanServiceTests
             diet.IsShouchang = sysAndFavourite[i, 1];
             diet.Fid = category;
             diet.Sid = 0;
+            diet.JkTip = null;
             YaoshanService.AddYaoshan(diet, false);
         }
 

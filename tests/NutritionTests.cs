@@ -242,6 +242,7 @@ public class RnisServiceTests
     public void TheNewestSetOfACategoryIsFound()
     {
         AddRnis("男背景18~44岁轻身体活动水平", "2020-01-01 08:00:00", 0, "", 0, 0);
+        AddRnis("女背景18~44岁轻身体活动水平", "2024-05-01 08:00:00", 0, "", 0, 0);
         int newest = AddRnis("男背景18~44岁轻身体活动水平", "2024-05-01 08:00:00", 0, "", 0, 0);
         AddRnis("女背景18~44岁轻身体活动水平", "2025-01-01 08:00:00", 0, "", 0, 0);
         TestDb.OnOpenConnection(() =>

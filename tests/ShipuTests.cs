@@ -88,6 +88,11 @@ public class ShipuServiceTests
         Assert.Equal(new[] { "小米粥", "5", "1", "加工或浓缩" }, new[] { cgx.Name, cgx.UserId, cgx.DayType, cgx.SpType });
         Assert.Equal("生产", ShipuService.GetShipuByDoType("鸡", 0, -1, 5, 1, ref xxCount, ref pageCount).Single().SpType);
         Assert.Equal(1, xxCount);
+
+        // A quote in the key is searched for as text.
+        Assert.Empty(ShipuService.GetShipu("Mom's", -1, -1, 5, 1, ref xxCount, ref pageCount));
+        Assert.Empty(ShipuService.GetScjShipu("Mom's", -1, 5, 1, ref xxCount, ref pageCount));
+        Assert.Empty(ShipuService.GetShipuByDoType("Mom's", 0, -1, 5, 1, ref xxCount, ref pageCount));
     }
 }
 

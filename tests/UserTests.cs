@@ -64,6 +64,8 @@ public class UserInfoServiceTests
             Assert.Null(UserInfoService.GetUserInfoById_Other(-1));
         });
         Assert.Null(UserInfoService.GetUserInfoById(-1));
+        // The lookup closed the connection that it opened.
+        Assert.Throws<InvalidOperationException>(() => DBHelper.ExecuteScalar_Int_Other("select count(*) from T_UserInfo", CommandType.Text));
         Assert.Equal("李四", UserInfoService.GetUserNameById(id));
         Assert.Equal("", UserInfoService.GetUserNameById(-1));
         Assert.Equal(new[] { 1, 0, 0 }, new[] { UserInfoService.CheckUserIdIsExist(id), UserInfoService.CheckUserIdIsExist(-1), UserInfoService.CheckUserIdIsExist(null) });
@@ -139,7 +141,8 @@ public class UserZiceInfoServiceTests
         TestDb.OnOpenConnection(() =>
         {
             UserZiceInfoService.AddUserZiceInfo(Assessment(1));
-            UserZiceInfoService.AddUserZiceInfo(Assessment(2));
+            // Text left null is stored too.
+            UserZiceInfoService.AddUserZiceInfo(new UserZiceInfo { UserId = 2 });
             UserZiceInfoService.ModifyUserZiceInfoByUserId(changed);
         });
 

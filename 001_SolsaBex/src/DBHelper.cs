@@ -479,6 +479,9 @@ namespace SolsaBex
         {
             if (sqlParams != null && sqlParams.Length > 0)
             {
+                // OLE DB takes a null value as no value given; DBNull.Value stores NULL.
+                foreach (OleDbParameter param in sqlParams)
+                    if (param.Value == null) param.Value = DBNull.Value;
                 cmd.Parameters.AddRange(sqlParams);
             }
         }

@@ -171,7 +171,8 @@ VALUES (
                 `Sid` = ?Sid,
                 `Syff` = ?Syff,
                 `SyPerson` = ?SyPerson,
-                `Type` = ?Type
+                `Type` = ?Type,
+                `Weight` = ?Weight
                 WHERE `Id` = ?Id
 ";
             try {
@@ -200,6 +201,7 @@ VALUES (
 					   new OleDbParameter("?Syff",baojian_Sw.Syff),
 					   new OleDbParameter("?SyPerson",baojian_Sw.SyPerson),
 					   new OleDbParameter("?Type",baojian_Sw.Type),
+					   new OleDbParameter("?Weight",baojian_Sw.Weight),
 					   new OleDbParameter("?Id",baojian_Sw.Id)
 									};
                 DBHelper.ExecuteCommand(sql, prams);

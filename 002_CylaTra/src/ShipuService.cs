@@ -209,7 +209,7 @@ values(@AddTime,@DayNum,@DayType,@DoType,@Fid,@Name,@PersonNum,@PutoutId,@QishiT
             else strWhere = strWhere + "";
             key = ComHelper.FunStr(key);
             if (string.IsNullOrEmpty(key) == false)
-                strWhere = strWhere + " and (tShipu.Name like '%" + key + "%' )";
+                strWhere = strWhere + " and (tShipu.Name like '%" + key.Replace("'", "''") + "%' )";
             if (dayType != -1)
                 strWhere = strWhere + " and tShipu.DayType = " + dayType;
             var dicFl = new Dictionary<string, string>();
@@ -282,7 +282,7 @@ values(@AddTime,@DayNum,@DayType,@DoType,@Fid,@Name,@PersonNum,@PutoutId,@QishiT
             var strWhere = "1=1";
             key = ComHelper.FunStr(key);
             if (string.IsNullOrEmpty(key) == false)
-                strWhere = strWhere + " and (tShipu.Name like '%" + key + "%' )";
+                strWhere = strWhere + " and (tShipu.Name like '%" + key.Replace("'", "''") + "%' )";
 
             if (dayType != -1)
                 strWhere = strWhere + " and tShipu.DayType = " + dayType;
@@ -328,7 +328,7 @@ values(@AddTime,@DayNum,@DayType,@DoType,@Fid,@Name,@PersonNum,@PutoutId,@QishiT
             if (userid > 0) strWhere = string.Concat(strWhere, " and UserId = ", userid, "");
             key = ComHelper.FunStr(key);
             if (!string.IsNullOrEmpty(key))
-                strWhere = strWhere + " and (tShipu.Name like '%" + key + "%' )";
+                strWhere = strWhere + " and (tShipu.Name like '%" + key.Replace("'", "''") + "%' )";
 
             try
             {

@@ -213,15 +213,14 @@ namespace CylaTra
         {
             try
             {
-                // Opens the shared connection that GetUserInfoById_Other borrows. On failure the
-                // connection is closed before the exception is rethrown.
+                // Opens the shared connection that GetUserInfoById_Other borrows, and closes it
+                // afterwards, whether the lookup succeeds or fails.
                 DBHelper.OpenCon();
                 return GetUserInfoById_Other(id);
             }
-            catch (Exception ex)
+            finally
             {
                 DBHelper.CloseCon();
-                throw ex;
             }
         }
 
@@ -256,10 +255,9 @@ namespace CylaTra
                     return null;
                 }
             }
-            catch (Exception ex)
+            finally
             {
                 DBHelper.CloseReader(dr);
-                throw ex;
             }
         }
        

@@ -70,9 +70,9 @@ namespace System.Data.OleDb
                     if (c == '?' || !named.TryGetValue(name, out index))
                     {
                         index = values.Count;
-                        if (index >= given.Count)
+                        if (index >= given.Count || given[index].Value == null)
                             throw new OleDbException("No value given for one or more required parameters.", null);
-                        values.Add(given[index].Value ?? DBNull.Value);
+                        values.Add(given[index].Value);
                         if (c == '@')
                             named.Add(name, index);
                     }

@@ -7,12 +7,15 @@ namespace System.Data.OleDb
 {
     public sealed class OleDbParameter
     {
-        internal readonly object Value;
-
         public OleDbParameter(string name, object value)
         {
             Value = value;
         }
+
+        /// <summary>
+        /// As with Jet, null is no value given (the command fails); DBNull.Value stores NULL.
+        /// </summary>
+        public object Value { get; set; }
     }
 
     public sealed class OleDbParameterCollection

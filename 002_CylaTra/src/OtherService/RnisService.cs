@@ -188,7 +188,7 @@ namespace CylaTra.OtherService {
             OleDbParameter para = new OleDbParameter("@Personcategory", "%" + personName + "%");
             // The name is wrapped in % wildcards, so any Personcategory containing it matches.
             // Among the matches, the row with the latest InitTime is chosen.
-            object rnisId = DBHelper.ExecuteScalar_Object_Other(@"select top 1 RNISInfoId from VW_RNISINFO where InitTime=
+            object rnisId = DBHelper.ExecuteScalar_Object_Other(@"select top 1 RNISInfoId from VW_RNISINFO where Personcategory like @Personcategory and InitTime=
                                     (select MAX(InitTime) RUPDATETIME
                                     from VW_RNISINFO where Personcategory like @Personcategory)", CommandType.Text, new OleDbParameter[] { para });
             // A null result means no match, and it becomes an empty string rather than null.

@@ -29,6 +29,7 @@ namespace CylaTra.OtherService
             string[] sixing = new string[] { "冷",
 		                        "寒",
 		                        "清",
+		                        "平",
 		                        "温",
 		                        "热"};
 
