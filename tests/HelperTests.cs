@@ -84,7 +84,8 @@ public class StringHelperTests
     {
         Assert.Equal("", StringHelper.InputTexts(null));
         Assert.Equal("table x", StringHelper.InputTexts(" <p>drop table x;</p> -- "));
-        Assert.Equal("OLi", StringHelper.InputTexts("<b>O'Li</b>"));
+        // A quote or semicolon inside a word stays; one at a word's edge goes.
+        Assert.Equal("O'Li 1=1", StringHelper.InputTexts("<b>O'Li</b> '1'='1"));
         Assert.Equal("selection", StringHelper.InputTexts("selection"));
     }
 }

@@ -91,7 +91,7 @@ namespace SolsaBex
             }
 
             text = Regex.Replace(text, "(\\<.[^\\<]*\\>)", "");
-            text = Regex.Replace(text, @"(\<script(.+?)\</script\>)|(\<style(.+?)\</style\>)|(\b(?:select|update|delete|truncate|join|union|exec|insert|drop|count)\b|'|;)", string.Empty);
+            text = Regex.Replace(text, @"(\<script(.+?)\</script\>)|(\<style(.+?)\</style\>)|(\b(?:select|update|delete|truncate|join|union|exec|insert|drop|count)\b|\B[';]|[';]\B)", string.Empty);
             text = Regex.Replace(text, @"(go|\r)[\s](\n|--)", string.Empty);
             text = Regex.Replace(text, @"(\<)([^\>]+)(\>)", string.Empty);
 
