@@ -18,7 +18,6 @@ namespace CylaTra
         /// 添加
         /// <param name="isDoOther">是否是处理Other数据库</param>
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void AddCh_yaocai(Ch_yaocai Ch_yaocai, bool isDoOther)
         {
             string strSql = "insert into Ch_yaocai (AddTime,BieName,Fid,Gn_zz,Gongneng,Image,IsShouchang,IsSys,Name,Notice,Property,Shoupin,Sid,Sixing,Type,Wuwei,Xwgj,Yongfa) values (@AddTime,@BieName,@Fid,@Gn_zz,@Gongneng,@Image,@IsShouchang,@IsSys,@Name,@Notice,@Property,@Shoupin,@Sid,@Sixing,@Type,@Wuwei,@Xwgj,@Yongfa)";
@@ -66,7 +65,6 @@ namespace CylaTra
         /// <summary>
         /// 删除
         ///</summary> 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void DeleteCh_yaocai(Ch_yaocai Ch_yaocai)
         {
             DeleteCh_yaocaiById(Ch_yaocai.Id);
@@ -75,7 +73,6 @@ namespace CylaTra
         /// <summary>
         /// 根据id删除
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void DeleteCh_yaocaiById(int id)
         {
             string strSql = "delete from Ch_yaocai where Id = @Id";
@@ -99,7 +96,6 @@ namespace CylaTra
         /// <summary>
         /// 修改
         /// </summary> 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void ModifyCh_yaocai(Ch_yaocai Ch_yaocai)
         {
             string strSql = "update Ch_yaocai set AddTime = @AddTime, BieName = @BieName, Fid = @Fid, Gn_zz = @Gn_zz, Gongneng = @Gongneng, Image = @Image, IsShouchang = @IsShouchang, IsSys = @IsSys, Name = @Name, Notice = @Notice, Property = @Property, Shoupin = @Shoupin, Sid = @Sid, Sixing = @Sixing, Type = @Type, Wuwei = @Wuwei, Xwgj = @Xwgj, Yongfa = @Yongfa where Id = @Id";
@@ -141,7 +137,6 @@ namespace CylaTra
 
         #region 基本方法
         /// 获取查询信息
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static IList<Ch_yaocai> GetAllCh_yaocais()
         {
             string strSql = "select * from Ch_yaocai";
@@ -149,7 +144,6 @@ namespace CylaTra
             return GetIListBySql(strSql);
         }
         /// 获取单个
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static Ch_yaocai GetCh_yaocaiById(int id)
         {
             string strSql = "select * from Ch_yaocai where Id = @Id";
@@ -189,7 +183,6 @@ namespace CylaTra
         /// <summary>
         /// 根据传入的Sql返回泛型实体
         ///</summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         static IList<Ch_yaocai> GetIListBySql(string strSql)
         {
             IList<Ch_yaocai> lstCh_yaocai = new List<Ch_yaocai>();
@@ -216,7 +209,6 @@ namespace CylaTra
         /// <summary>
         /// 根据传入的Sql返回泛型实体
         ///</summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         static IList<Ch_yaocai> GetIListBySql(string strSql, params OleDbParameter[] paramValues)
         {
             IList<Ch_yaocai> lstCh_yaocai = new List<Ch_yaocai>();
@@ -246,7 +238,6 @@ namespace CylaTra
         /// <summary>
         /// 记录从数据库读取到类中
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         static Ch_yaocai GetCh_yaocai(OleDbDataReader reader)
         {
             Ch_yaocai Ch_yaocaiInfo = new Ch_yaocai();
@@ -283,7 +274,6 @@ namespace CylaTra
         /// <param name="isDoOther">是否处理本地化数据</param>
         /// </remark>
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static int GetIdByYaocaiName(string name, bool isDoOther)
         {
             name = ComHelper.FunStr(name);
@@ -303,7 +293,6 @@ namespace CylaTra
         /// <param name="currentPage">当前页</param>
         /// <param name="xxCount">总记录数</param>
         /// <param name="pageCount">总页数</param>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static IList<Ch_yaocaiInfo> GetYaocaiInfosList(string key, string gn, string sixing, string wuwei, int pageSize, int currentPage, ref int xxCount, ref int pageCount)
         {
             IList<Ch_yaocaiInfo> infolist = new List<Ch_yaocaiInfo>();
@@ -385,7 +374,6 @@ namespace CylaTra
             return infolist;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         static string GetMedicineClassName(Dictionary<string, string> dictFlName, string flName, string firstFlName)
         {
             firstFlName = string.Empty;
@@ -404,7 +392,6 @@ namespace CylaTra
         /// 生成删除语句
         /// </summary>
         /// <returns></returns>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static string GetDelCh_yaocaiSql(int id)
         {
             return string.Format("Delete from Ch_yaocai where Id = {0}", id);

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data.OleDb;
 using SolsaBex;
-using System.Runtime.CompilerServices;
 
 namespace CylaTra
 {
@@ -16,7 +15,6 @@ namespace CylaTra
         /// <summary>
         ///写入一条处方分类信息
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void AddChufangClass(MelmeliaModel.ChufangClass chufangClass)
         {
             //写入处方分类信息
@@ -47,7 +45,6 @@ namespace CylaTra
         /// 根据ChufangClass.Id删除表中本条记录
         /// </summary>
         /// <param name="chufangClass"></param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void DeleteChufangClass(MelmeliaModel.ChufangClass chufangClass)
         {
             // Only Id is used, so the other fields of the passed object may be stale.
@@ -57,7 +54,6 @@ namespace CylaTra
         /// 根据id删除数据
         /// </summary>
         /// <param name="id"></param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void DeleteChufangClassById(int id)
         {
             // Deleting an Id that does not exist raises no error here, since the affected row
@@ -77,7 +73,6 @@ namespace CylaTra
         #endregion
 
         #region 修改一条处方分类信息
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void ModifyChufangClass(MelmeliaModel.ChufangClass chufangClass)
         {
             string cmdText = "update ChufangClass set FatherId=?,IsSys=?,Name=?,Type=? where Id=?";
@@ -102,13 +97,11 @@ namespace CylaTra
         #endregion
 
         #region 查询处方分类信息
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static IList<MelmeliaModel.ChufangClass> GetAllChufangClasses()
         {
             string cmdText = "select * from ChufangClass";
             return GetChufangClassList(cmdText);
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static MelmeliaModel.ChufangClass GetChufangClassById(int id)
         {
             // Id is expected to be unique, so at most one row should match.
@@ -144,7 +137,6 @@ namespace CylaTra
         /// </summary>
         /// <param name="cmdText"></param>
         /// <returns>实体数据列表</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static IList<MelmeliaModel.ChufangClass> GetChufangClassList(string cmdText)
         {
             List<MelmeliaModel.ChufangClass> chufangClassList = new List<MelmeliaModel.ChufangClass>();
@@ -173,7 +165,6 @@ namespace CylaTra
         /// The params overload lets callers pass filters; with no arguments it behaves like the
         /// overload above.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static IList<MelmeliaModel.ChufangClass> GetChufangClassList(string cmdText, params OleDbParameter[] paramValues)
         {
             List<MelmeliaModel.ChufangClass> chufangClassList = new List<MelmeliaModel.ChufangClass>();
@@ -198,7 +189,6 @@ namespace CylaTra
         /// <summary>
         /// 将DataReader转换为实体对象
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static MelmeliaModel.ChufangClass GetChufangClass(OleDbDataReader reader)
         {
             MelmeliaModel.ChufangClass chufangClass = new MelmeliaModel.ChufangClass();

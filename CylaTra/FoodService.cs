@@ -7,7 +7,6 @@ using System.Data.OleDb;
 using SolsaBex;
 using MelmeliaModel;
 using MelmeliaModel.JustNeed;
-using System.Runtime.CompilerServices;
 
 namespace CylaTra
 {
@@ -21,7 +20,6 @@ namespace CylaTra
         /// 添加一种食物
         /// </summary>
         /// <param name="food">食物</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void AddFood(Food food)
         {
             AddFood(food, false);
@@ -29,7 +27,6 @@ namespace CylaTra
 
 
         // 添加一种食物
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void AddFood(Food food, bool IsDoOther)
         {
             // OleDb binds parameters by position, not by name, so the param array below must list
@@ -104,7 +101,6 @@ namespace CylaTra
         /// 删除一种食物
         /// </summary>
         /// <param name="food">食物</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void DeleteFood(Food food)
         {
             DeleteFoodById(food.Id);
@@ -114,7 +110,6 @@ namespace CylaTra
         /// 根据id删除一种食物
         /// </summary>
         /// <param name="id">食物id</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void DeleteFoodById(int id)
         {
             string strSql = "delete from food where id = @id";
@@ -137,7 +132,6 @@ namespace CylaTra
         /// 修改食物
         /// </summary>
         /// <param name="model">食物</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void ModifyFood(Food model)
         {
             // The parameters further down are matched to these placeholders by position, so the
@@ -226,7 +220,6 @@ namespace CylaTra
         /// 查询所有食物
         /// </summary>
         /// <returns>食物列表</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static IList<Food> GetAllFoods()
         {
             string strSql = "select * from food";
@@ -238,7 +231,6 @@ namespace CylaTra
         /// </summary>
         /// <param name="id">查询的食物标识</param>
         /// <returns>食物</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static Food GetFoodById(int id)
         {
             // GetFoodById reads through DBHelper.GetReader, while GetFoodById_Other reads through
@@ -279,7 +271,6 @@ namespace CylaTra
         /// Reads through GetReader_Other2 and releases the reader with DBHelper.CloseReader in
         /// finally instead of a using block, so the reader is closed even when Read throws.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static Food GetFoodById_Other(int id)
         {
             string safeSql = "select * from food where id=@id";
@@ -317,7 +308,6 @@ namespace CylaTra
         /// </summary>
         /// <param name="safeSql"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static IList<Food> GetFoodsBySql(string safeSql)
         {
             // Returns an empty list, never null, when the query has no rows.
@@ -352,7 +342,6 @@ namespace CylaTra
         /// <param name="reader"></param>
         /// <param name="food"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         static Food fix(OleDbDataReader reader, Food food)
         {
             // The incoming food argument is discarded and replaced; the parameter only keeps the
@@ -399,7 +388,6 @@ namespace CylaTra
         /// </summary>
         /// <param name="foodId">食物id</param>
         /// <returns>食物名称</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetFood_NameByFoodId(string foodId)
         {
             // The id is converted to an int by StringHelper.StringToInt before being concatenated,
@@ -423,7 +411,6 @@ namespace CylaTra
         /// </summary>
         /// <param name="foodName">食物名称</param>
         /// <returns>食物id</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static int GetFoodIdByFoodName(string foodName)
         {
             string strSql = "select id FROM food where name=@name";
@@ -437,7 +424,6 @@ namespace CylaTra
         /// </summary>
         /// <param name="foodName">食物名称</param>
         /// <returns>食物id</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static int GetFoodIdByFoodName_AddTime(string foodName, string addTime)
         {
             // Name plus AddTime is used to find a row just inserted, since the insert itself does
@@ -457,7 +443,6 @@ namespace CylaTra
         /// <param name="foodName">食物名称</param>
         /// <param name="food">食物对象</param>
         /// <returns>食物</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static Food GetFoodId_TypeByFoodName(string foodName, Food food)
         {
             // A null target object returns null before any query is run.
@@ -499,7 +484,6 @@ namespace CylaTra
         /// </summary>
         /// <param name="foodid">食物Id</param>
         /// <returns>原料字符串</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetFood_yuanliaoStrByFoodId(string foodid)
         {
             string strSql = "select yyValue from food where id=" + StringHelper.StringToInt(foodid);
@@ -521,7 +505,6 @@ namespace CylaTra
         /// </summary>
         /// <param name="foodId">食物id</param>
         /// <param name="state">收藏状态</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void UpdateFood_ShouchangState(string foodId, int state)
         {
             // Both values are formatted into the SQL text; state is an int and the id is forced to
@@ -535,7 +518,6 @@ namespace CylaTra
         /// </summary>
         /// <param name="foodId">食物id</param>
         /// <returns>食物重量</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetFood_weightByFoodId(string foodId)
         {
             string strSql = "select weight from food where id=" + StringHelper.StringToInt(foodId);
@@ -557,7 +539,6 @@ namespace CylaTra
         /// </summary>
         /// <param name="foodId">食物id</param>
         /// <returns>食物介绍</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetFood_xxJieshaoByFoodId(string foodId)
         {
             string strSql = "select xxJieshao from food where id=" + StringHelper.StringToInt(foodId);
@@ -579,7 +560,6 @@ namespace CylaTra
         /// <param name="type">食物分类</param>
         /// <param name="isOther">是否有其它平台数据</param>
         /// <returns>食物id</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static int GetIdByFoodName(string name, int type, bool isOther)
         {
             // The name is passed through ComHelper.FunStr before the lookup, so the stored name
@@ -616,7 +596,6 @@ namespace CylaTra
         /// <param name="xxCount">总记录数</param>
         /// <param name="pageCount">总页数</param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static IList<FoodInfo> GetFoodInfosList(string key, int type, int fid, int sid, string yysZdName, int pageSize, int currentPage, ref int xxCount, ref int pageCount)
         {
             List<FoodInfo> foodInfosList = new List<FoodInfo>();
@@ -751,7 +730,6 @@ namespace CylaTra
         /// <param name="sFlName">要查询的name</param>
         /// <param name="flName">要查询的食物名称</param>
         /// <returns>食物名称</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         static string GettlNameInit(Dictionary<string, string> dictFlName, string sFlName, string flName)
         {
             // The incoming flName is always discarded; it only serves as a local variable.
@@ -773,7 +751,6 @@ namespace CylaTra
         /// 查询收藏食物列表
         /// </summary>
         /// <returns>食物列表</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static IList<FoodInfo_sc> GetFoodInfos_Shouchang(string key, int pageSize, int currentPage, ref int xxCount, ref int pageCount)
         {
             List<FoodInfo_sc> foodInfoList = new List<FoodInfo_sc>();
@@ -824,7 +801,6 @@ namespace CylaTra
         /// </summary>
         /// <param name="where">条件</param>
         /// <returns>总记录数</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         static int GetFoodInfosListCount(string where)
         {
             // The from clause and alias f must match those in the GetFoodInfosList query so that
@@ -838,7 +814,6 @@ namespace CylaTra
         /// </summary>
         /// <param name="listSql">Sql列表</param>
         /// <param name="id">食物id</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void GetDelFoodSqlList(List<string> listSql, object id)
         {
             // Convert.ToInt32 throws if id is null-like text or not numeric, before anything is

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.OleDb;
-using System.Runtime.CompilerServices;
 using System.Text;
 using SolsaBex;
 using MelmeliaModel;
@@ -18,13 +17,11 @@ namespace CylaTra
     {
         #region 谱
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static int AddShipu(Shipu shipu)
         {
             return AddShipu(shipu, false);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static int AddShipu(Shipu shipu, bool isDoOther)
         {
             var commandText = @"insert into Shipu(AddTime,DayNum,DayType,DoType,Fid,Name,PersonNum,PutoutId,QishiTime,Sid,SpHeat,UserId,WeightDw)
@@ -55,13 +52,11 @@ values(@AddTime,@DayNum,@DayType,@DoType,@Fid,@Name,@PersonNum,@PutoutId,@QishiT
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void DeleteShipu(Shipu shipu)
         {
             DeleteShipuById(shipu.Id);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void DeleteShipuById(int id)
         {
             var commandText = "delete from Shipu where Id=@Id";
@@ -78,7 +73,6 @@ values(@AddTime,@DayNum,@DayType,@DoType,@Fid,@Name,@PersonNum,@PutoutId,@QishiT
         }
 
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void ModifyShipu(Shipu model)
         {
             var strSql = new StringBuilder();
@@ -114,14 +108,12 @@ values(@AddTime,@DayNum,@DayType,@DoType,@Fid,@Name,@PersonNum,@PutoutId,@QishiT
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static IList<Shipu> GetAllShipus()
         {
             var commandText = "select * from shipu";
             return GetShipuList(commandText);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static Shipu GetShipuById(int id)
         {
             var commandText = "select * from Shipu where id = @Id";
@@ -139,7 +131,6 @@ values(@AddTime,@DayNum,@DayType,@DoType,@Fid,@Name,@PersonNum,@PutoutId,@QishiT
         }
 
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         static IList<Shipu> GetShipuList(string commandText)
         {
             var lstShipus = new List<Shipu>();
@@ -163,7 +154,6 @@ values(@AddTime,@DayNum,@DayType,@DoType,@Fid,@Name,@PersonNum,@PutoutId,@QishiT
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         static Shipu GetShipu(OleDbDataReader dr, Shipu shipu = null)
         {
             shipu = new Shipu()
@@ -197,7 +187,6 @@ values(@AddTime,@DayNum,@DayType,@DoType,@Fid,@Name,@PersonNum,@PutoutId,@QishiT
         /// <param name="currentPage">当前页</param>
         /// <param name="pageSize">页面大小</param>
         /// <returns>数据集</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static IList<SpImport> GetShipu(string key, int dayType, int doType, int pageSize, int currentPage, ref int xxCount, ref int pageCount)
         {
             var listsp = new List<SpImport>();
@@ -258,7 +247,6 @@ values(@AddTime,@DayNum,@DayType,@DoType,@Fid,@Name,@PersonNum,@PutoutId,@QishiT
 
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         static string GetFlValue(Dictionary<string, string> dictFl, string id, string flvalue)
         {
             flvalue = string.Empty;
@@ -272,7 +260,6 @@ values(@AddTime,@DayNum,@DayType,@DoType,@Fid,@Name,@PersonNum,@PutoutId,@QishiT
         }
 
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static IList<SpImport> GetScjShipu(string key, int dayType, int pageSize, int currentPage, ref int xxCount, ref int pageCount)
         {
             var listsp = new List<SpImport>();
@@ -316,7 +303,6 @@ values(@AddTime,@DayNum,@DayType,@DoType,@Fid,@Name,@PersonNum,@PutoutId,@QishiT
             return listsp;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static IList<Shipu_Cgx> GetShipuByDoType(string key, int userid, int doType, int pageSize, int currentPage, ref int xxCount, ref int pageCount)
         {
             var lstshipus = new List<Shipu_Cgx>();
@@ -362,14 +348,12 @@ values(@AddTime,@DayNum,@DayType,@DoType,@Fid,@Name,@PersonNum,@PutoutId,@QishiT
             return lstshipus;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         static int GetXxCount(string searchSql)
         {
             return FenyeHelper.GetXxTotalCount_Other("Shipu tShipu", "Id", searchSql);
         }
 
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static int GetShipuIdByName(string spName)
         {
             var sql = "select Id from Shipu where Name = @ShipuName";
@@ -378,7 +362,6 @@ values(@AddTime,@DayNum,@DayType,@DoType,@Fid,@Name,@PersonNum,@PutoutId,@QishiT
             return DBHelper.ExecuteScalar_Int_Other(sql, (CommandType)cmdtype, param);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void GetDelShipuSqlList(List<string> list, object shipuId)
         {
             list.Add(string.Format("delete from Shipu where Id={0}", shipuId));
@@ -388,7 +371,6 @@ values(@AddTime,@DayNum,@DayType,@DoType,@Fid,@Name,@PersonNum,@PutoutId,@QishiT
         /// <summary>
         /// 删除未使用的菜谱
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void DelShipu_NoUsed()
         {
             OleDbDataReader dr = null;

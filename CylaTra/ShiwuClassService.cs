@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.OleDb;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using SolsaBex;
 using MelmeliaModel;
 using MelmeliaModel.JustNeed;
@@ -19,7 +18,6 @@ namespace CylaTra
         /// 添加事物分类
         /// </summary>
         /// <param name="shiwuClass">事物分类ShiwuClass类对象</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void AddShiwuClass(ShiwuClass shiwuClass)
         {
             // This overload always takes the ExecuteCommand path.
@@ -30,7 +28,6 @@ namespace CylaTra
         /// </summary>
         /// <param name="shiwuClass">事物分类ShiwuClass类对象</param>
         /// <param name="IsDoOther">IsDoOther为true时调用ADO.NET对象进行操作</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void AddShiwuClass(ShiwuClass shiwuClass, bool IsDoOther)
         {
             // The seven placeholders are bound by position, so the parameter array below follows
@@ -71,7 +68,6 @@ namespace CylaTra
         /// 根据事物分类ShiwuClass类对象来删除事物分类
         /// </summary>
         /// <param name="shiwuClass">事物分类ShiwuClass类对象</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void DeleteShiwuClass(ShiwuClass shiwuClass)
         {
             // Only the Id is read from the object.
@@ -81,7 +77,6 @@ namespace CylaTra
         /// 根据编号Id来删除事物分类
         /// </summary>
         /// <param name="id">事物分类主键Id</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void DeleteShiwuClassById(int id)
         {
             // Child categories that point to this Id through FatherId are not touched by this
@@ -104,7 +99,6 @@ namespace CylaTra
         /// 根据事物分类 ShiwuClass类对象来修改事物分类
         /// </summary>
         /// <param name="shiwuClass">事物分类ShiwuClass类对象</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void ModifyShiwuClass(ShiwuClass shiwuClass)
         {
             // Id comes last in the statement, so it is also last in the parameter array; OleDb
@@ -142,7 +136,6 @@ namespace CylaTra
         /// 获取所有事物分类
         /// </summary>
         /// <returns>事物分类列表IList<ShiwuClass></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static IList<ShiwuClass> GetAllShiwuClasses()
         {
             string sql = @"select * from [ShiWuFlTable]";
@@ -153,7 +146,6 @@ namespace CylaTra
         /// 通过编号Id获取事物分类
         /// </summary>
         /// <param name="id">事物分类对象中的关键Id</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static ShiwuClass GetShiwuClassById(int id)
         {
             string sql = "select * from [ShiWuFlTable] where [Id]=@Id";
@@ -188,7 +180,6 @@ namespace CylaTra
         /// <param name="sql">查询语句，尽量使用select * from ShiWuFlTable translate</param>
         /// <param name="paramValues">OleDbParameter传参</param>
         /// <returns>IList<ShiwuClass></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static IList<ShiwuClass> GetShiwuClassesBySql(string sql, params OleDbParameter[] paramValues)
         {
             // The list is returned empty, not null, when no rows match.
@@ -216,7 +207,6 @@ namespace CylaTra
         }
 
         //获取事物分类
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static ShiwuClass GetShiwuClass(ShiwuClass shiwuClass, OleDbDataReader reader)
         {
             // The incoming argument is overwritten at once, so its value never matters.
@@ -238,7 +228,6 @@ namespace CylaTra
         /// </summary>
         /// <param name="fatherId">父分类Id</param>
         /// <returns>事物分类</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static IList<ShiwuClass> GetShiwuClassesByFatherId(string fatherId)
         {
             // Higher Sort values come first. The id is passed as a string and left to the provider
@@ -248,7 +237,6 @@ namespace CylaTra
         }
 
         //根据父类ID返回子类集合
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static IList<ShiwuClass> GetShiwuClassesByFatherId_Type(string fatherId, int type)
         {
             // type is an int, so concatenating it cannot add anything but digits; fatherId stays a
@@ -258,7 +246,6 @@ namespace CylaTra
         }
 
         //通过事物名称获取事物分类Id
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static int GetShiwuClassIdByName(string name)
         {
             // If several categories share a name, the one with the highest Sort is the one
@@ -268,7 +255,6 @@ namespace CylaTra
         }
 
         //通过事物名称获取事物分类Id
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static int GetShiwuClassIdByName_Other(string name)
         {
             // Same query as GetShiwuClassIdByName, but run through the _Other helper with an
@@ -278,7 +264,6 @@ namespace CylaTra
         }
 
         //通过事物小类id获取父类Id
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static int GetFatherIdByCid_Other(string cid)
         {
             // cid is a string bound as a parameter, so no quoting is done here.
@@ -287,7 +272,6 @@ namespace CylaTra
         }
 
         //根据父类的ID和文物的类型输出个类下的子类
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetShowFlSql(int fatherId, int type)
         {
             // The statement is returned for a caller to run, not executed here. Both filters are
@@ -309,7 +293,6 @@ namespace CylaTra
         /// </summary>
         /// <param name="id">产品类型id</param>
         /// <returns>产品类型名称</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetShiwuClassNameById(string id)
         {
             // A missing row gives a null scalar, which becomes an empty string below.
@@ -325,7 +308,6 @@ namespace CylaTra
         /// Fills xxCount with the total matching rows and pageCount with the number of pages, and
         /// returns only the rows of currentPage.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static IList<ShiwuClass_Man> GetFLInfosList(string key, int type, int fatherId, int pageSize, int currentPage, ref int xxCount, ref int pageCount)
         {
             List<ShiwuClass_Man> list = new List<ShiwuClass_Man>();
@@ -402,7 +384,6 @@ namespace CylaTra
             return list;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static int GetOleDbCount(string where)
         {
             // Counting uses the same table and where clause that the page reader is given.

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.OleDb;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using SolsaBex;
 using MelmeliaModel;
 
@@ -19,7 +18,6 @@ namespace CylaTra
         /// </summary>
         /// <param name="sixing">四型对象</param>
         /// <param name="isDoOther">是否进行ADO.NET操作</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void AddSixing(Sixing sixing, bool isDoOther)
         {
             // OleDb binds parameters by position, not by name, so the array below must list values
@@ -53,7 +51,6 @@ namespace CylaTra
         /// 根据四型对象删除四型
         /// </summary>
         /// <param name="sixing">四型对象</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void DeleteSixing(Sixing sixing)
         {
             // Only the Id of the passed object is used; its other fields play no part in the
@@ -65,7 +62,6 @@ namespace CylaTra
         /// 根据四型的id删除四型
         /// </summary>
         /// <param name="id">四型的id</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void DeleteSixingById(int id)
         {
             // A missing Id deletes nothing and raises no error here.
@@ -88,7 +84,6 @@ namespace CylaTra
         /// 根据四型对象修改四型
         /// </summary>
         /// <param name="sixing">四型对象</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void ModifySixing(Sixing sixing)
         {
             string sql = @"update [SixingTable]  Set [Gongxiao]=@Gongxiao,[Name]=@Name,[Type]=@Type where [Id]=@Id";
@@ -113,7 +108,6 @@ namespace CylaTra
         /// 获取所有的四型
         /// </summary>
         /// <returns>四型</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static IList<Sixing> GetAllSixings()
         {
             string sql = @"select * from [SixingTable]";
@@ -125,7 +119,6 @@ namespace CylaTra
         /// </summary>
         /// <param name="id">四型表id</param>
         /// <returns>Sixing对象</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static Sixing GetSixingById(int id)
         {
             // Id is the key, so at most the first matching row is read below.
@@ -157,7 +150,6 @@ namespace CylaTra
         /// <summary>
         /// This overload passes no parameters and suits statements with no placeholders.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static IList<Sixing> GetSixingsBySql(string sql)
         {
             List<Sixing> sixings = new List<Sixing>();
@@ -184,7 +176,6 @@ namespace CylaTra
         /// <summary>
         /// Callers pass parameters in placeholder order, because OleDb ignores their names.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static IList<Sixing> GetSixingsBySql(string sql, params OleDbParameter[] paramValues)
         {
             List<Sixing> sixings = new List<Sixing>();
@@ -207,7 +198,6 @@ namespace CylaTra
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static Sixing GetSixing(OleDbDataReader reader)
         {
             // Each call builds a new object, so list entries never share one instance.

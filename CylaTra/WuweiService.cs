@@ -4,7 +4,6 @@ using MelmeliaModel;
 using SolsaBex;
 using System.Data.OleDb;
 using System.Data;
-using System.Runtime.CompilerServices;
 
 namespace CylaTra
 {
@@ -18,7 +17,6 @@ namespace CylaTra
         /// 增加五味信息
         /// </summary>
         /// <param name="isDoOther">执行另外的数据库时使用</param>
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public static void AddWuwei(Wuwei wuwei, bool isDoOther)
         {
             string sql = @"INSERT INTO Wuwei (DbYaocai, Dyqiguan, Gongxiao, Name, Notice ) VALUES (@DbYaocai, @Dyqiguan, @Gongxiao, @Name, @Notice  )";
@@ -58,7 +56,6 @@ namespace CylaTra
         /// 删除五味信息
         /// </summary>
         /// <param name="wuwei">five的对象</param>
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public static void DeleteWuwei(Wuwei wuwei)
         {
             // Only the Id of the passed object is used; a null wuwei throws NullReferenceException
@@ -70,7 +67,6 @@ namespace CylaTra
         /// 删除五味信息
         /// </summary>
         /// <param name="id">five的id</param>
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public static void DeleteWuweiById(int id)
         {
             string sql = @"DELETE FROM Wuwei WHERE Id =@Id";
@@ -92,7 +88,6 @@ namespace CylaTra
         /// <summary>
         /// 修改五味信息
         /// </summary>
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public static void ModifyWuwei(Wuwei wuwei)
         {
             string sql = @"UPDATE Wuwei SET  DbYaocai=@DbYaocai, Dyqiguan=@Dyqiguan, Gongxiao=@Gongxiao, Name=@Name, Notice=@Notice WHERE  Id=@Id";
@@ -123,7 +118,6 @@ namespace CylaTra
         /// <summary>
         /// 获取全部的五味信息
         /// </summary>
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public static IList<Wuwei> GetAllWuweis()
         {
             // No ORDER BY, so the order of the returned list is whatever the database yields.
@@ -134,7 +128,6 @@ namespace CylaTra
         /// <summary>
         /// 根据主键获取五味对象
         /// </summary>
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public static Wuwei GetWuweiById(int id)
         {
             string sql = @"SELECT * FROM Wuwei WHERE Id=@Id";
@@ -165,7 +158,6 @@ namespace CylaTra
         /// </summary>
         /// <param name="sql">查询语句</param>
         /// <returns>IList&lt;TEntity&gt;</returns>
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private static IList<Wuwei> Select(string sql)
         {
             List<Wuwei> list = new List<Wuwei>();
@@ -196,7 +188,6 @@ namespace CylaTra
         /// <param name="sql">查询语句</param>
         /// <param name="paramValues">参数</param>
         /// <returns>IList&lt;TEntity&gt;</returns>
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private static IList<Wuwei> Select(string sql, params OleDbParameter[] paramValues)
         {
             List<Wuwei> result = new List<Wuwei>();
@@ -223,7 +214,6 @@ namespace CylaTra
         /// Column names here must match the Wuwei table; a renamed or missing column throws
         /// IndexOutOfRangeException when the row is read.
         /// </summary>
-        [MethodImplAttribute(MethodImplOptions.NoInlining)]
         static Wuwei ConvertToEntity(OleDbDataReader dataRow)
         {
             // Convert.ToString turns a DBNull column into an empty string, so null text fields

@@ -4,7 +4,6 @@ using MelmeliaModel;
 using System.Data.OleDb;
 using SolsaBex;
 using System.Data;
-using System.Runtime.CompilerServices;
 
 
 namespace CylaTra
@@ -19,7 +18,6 @@ namespace CylaTra
         /// </summary>
         /// <param name="yaoshan">要添加的药膳</param>
         /// <param name="isDoOther">是否执行别的数据提供程序</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void AddYaoshan(Yaoshan yaoshan,bool isDoOther)
         {
             string sql = "insert into tbYaoshan(AddTime,Fid,Fuliao,Image,IsShouchang,IsSys,JkTip,Kouwei,Name,Shoupin,Sid,SyEffct,Tiaoliao,Type,Weight,XxJieshao,Zhuliao,Zuofa) values(@AddTime,@Fid,@Fuliao,@Image,@IsShouchang,@IsSys,@JkTip,@Kouwei,@Name,@Shoupin,@Sid,@SyEffct,@Tiaoliao,@Type,@Weight,@XxJieshao,@Zhuliao,@Zuofa)";
@@ -63,7 +61,6 @@ new OleDbParameter("@Zuofa",yaoshan.Zuofa) };
         /// 从数据库中删除药膳
         /// </summary>
         /// <param name="yaoshan">要删除的药膳</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void DeleteYaoshan(Yaoshan yaoshan)
         {
             DeleteYaoshanById(yaoshan.Id);
@@ -73,7 +70,6 @@ new OleDbParameter("@Zuofa",yaoshan.Zuofa) };
         /// 从数据库根据编号删除药膳
         /// </summary>
         /// <param name="id">要删除药膳的编号</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void DeleteYaoshanById(int id)
         {
             string sql = "delete from tbYaoshan where Id=@Id";
@@ -93,7 +89,6 @@ new OleDbParameter("@Zuofa",yaoshan.Zuofa) };
         /// 修改药膳
         /// </summary>
         /// <param name="yaoshan">要修改的药膳</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void ModifyYaoshan(Yaoshan yaoshan)
         {
             string sql = "update tbYaoshan set AddTime=@AddTime,Fid=@Fid,Fuliao=@Fuliao,Image=@Image,IsShouchang=@IsShouchang,IsSys=@IsSys,JkTip=@JkTip,Kouwei=@Kouwei,Name=@Name,Shoupin=@Shoupin,Sid=@Sid,SyEffct=@SyEffct,Tiaoliao=@Tiaoliao,Type=@Type,Weight=@Weight,XxJieshao=@XxJieshao,Zhuliao=@Zhuliao,Zuofa=@Zuofa where Id=@Id";
@@ -131,7 +126,6 @@ new OleDbParameter("@Id",yaoshan.Id) };
         /// 获取数据库中所有的药膳
         /// </summary>
         /// <returns>数据库中所有的药膳</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static IList<Yaoshan> GetAllYaoshans()
         {
             string sql = "select * from tbYaoshan ";
@@ -142,7 +136,6 @@ new OleDbParameter("@Id",yaoshan.Id) };
         /// </summary>
         /// <param name="id">要获取的药膳的编号</param>
         /// <returns>编号为该值的药膳</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static Yaoshan GetYaoshanById(int id)
         {
             string sql = "select * from tbYaoshan where Id=@Id";
@@ -168,7 +161,6 @@ new OleDbParameter("@Id",yaoshan.Id) };
         /// <param name="sql">带查询的SQL语句</param>
         /// <param name="paramValues">SQL语句所带的参数值。</param>
         /// <returns>带查询的SQL语句的函数所得到的药膳集合。</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static IList<Yaoshan> FunYaoshanFromReader(string sql, params OleDbParameter[] paramValues)
         {
             List<Yaoshan> yaoshanList = new List<Yaoshan>();//创建药膳集合
@@ -194,7 +186,6 @@ new OleDbParameter("@Id",yaoshan.Id) };
         /// </summary>
         /// <param name="reader">数据读取流</param>
         /// <returns>药膳对象</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static Yaoshan FunYaoshanFromReader(OleDbDataReader reader)
         {
             Yaoshan yaoshan = new Yaoshan();//创建药膳
@@ -225,7 +216,6 @@ new OleDbParameter("@Id",yaoshan.Id) };
         /// <param name="name">药膳名称</param>
         /// <param name="isDoOther">是否执行别的数据提供程序</param>
         /// <returns>药膳编号</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static int GetIdByYaoshanName(string name, bool isDoOther)
         {
             name = ComHelper.FunStr(name);
@@ -249,7 +239,6 @@ new OleDbParameter("@Id",yaoshan.Id) };
         /// <param name="xxCount">[out]执行SQL的结果数量</param>
         /// <param name="pageCount">[out]共分多少页</param>
         /// <returns>分页获取得到的药膳信息列表</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static IList<MelmeliaModel.JustNeed.YaoshanInfo> GetYaoshanInfosList(string key, int pageSize, int currentPage, ref int xxCount, ref int pageCount)
         {
             IList<MelmeliaModel.JustNeed.YaoshanInfo> yaoshanInfoList = new List<MelmeliaModel.JustNeed.YaoshanInfo>();
@@ -313,7 +302,6 @@ new OleDbParameter("@Id",yaoshan.Id) };
         /// <param name="flIds">药膳分类编号</param>
         /// <param name="flName">药膳分类名称</param>
         /// <returns>药膳分类名称</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static string GetMedicineName(Dictionary<string, string> dictFlName, string flIds, string flName)
         {
             flName = string.Empty;
@@ -330,7 +318,6 @@ new OleDbParameter("@Id",yaoshan.Id) };
         /// </summary>
         /// <param name="where">条件</param>
         /// <returns>数据表中目标记录的数目</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static int GetXx(string where)
         {
             return FenyeHelper.GetXxTotalCount_Other("tbYaoshan", "tbYaoshan.Id", where);
@@ -341,7 +328,6 @@ new OleDbParameter("@Id",yaoshan.Id) };
         /// </summary>
         /// <param name="id">药膳的编号</param>
         /// <returns>删除药膳的SQL字符串</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetDelYaoshanSql(int id)
         {
             return string.Format("delete from tbYaoshan where Id={0}", id);

@@ -7,7 +7,6 @@ using System.Web.Security;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Linq;
-using System.Runtime.CompilerServices;
 namespace SolsaBex
 {
     /// <summary>
@@ -28,7 +27,6 @@ namespace SolsaBex
         /// 获取医院所象规一化处理 实习  主字段字符串，yysZdName 为主字段匿名
         /// </summary>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetYys_sx_colName(string yysZdName)
         {
             return yysZdName + "_sx";
@@ -40,7 +38,6 @@ namespace SolsaBex
         /// 获取医院规一化处理 入ARI 记录点 主字段字符串，yysZdName 为主字段匿名
         /// </summary>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetYys_rb_colName(string yysZdName)
         {
             return yysZdName + "_rb";
@@ -52,7 +49,6 @@ namespace SolsaBex
         /// 获取医院规一化处理 入ARI记录点 实习主字段字符串，yysZdName 为主字段匿名
         /// </summary>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetYys_rbsx_colName(string yysZdName)
         {
             return yysZdName + "_rbsx";
@@ -64,7 +60,6 @@ namespace SolsaBex
         /// 入组标志数值
         /// </summary>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static int GetRnisMark(string mark)
         {
             string[] markArray = GetRnisMarkArray();
@@ -85,7 +80,6 @@ namespace SolsaBex
         /// 获取入组标志
         /// </summary>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string[] GetRnisMarkArray()
         {
             string[] markArray = new string[] { "已检查", "无ICD编码", "无手术编码", "编码不一致", "无检查计价", "检查计价不一致", "无检验计价" };
@@ -99,7 +93,6 @@ namespace SolsaBex
         /// 获取控制类别搜素信息（2017-09-11新增）
         /// </summary>
         /// <param name="comObj"></param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void Init_DllKxx(ComboBox comObj)
         { 
             comObj.Items.AddRange(GetKxxArray());
@@ -109,7 +102,6 @@ namespace SolsaBex
         /// 获取控制类别数组
         /// </summary>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static object[] GetKxxArray()
         {
             object[] array = new object[] { "1控制", "2控制", "3控制" };
@@ -122,7 +114,6 @@ namespace SolsaBex
         /// 获取工作svr状态数组
         /// </summary>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static object[] GetWorkArray()
         {
             object[] array = new object[] { "???", "工作", "备用", "???", "测试", "只读", "备份", "???", "客户端", "???", "???", "未知" };
@@ -135,7 +126,6 @@ namespace SolsaBex
         /// 获取类型数组
         /// </summary>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string[] GetCanTypeArray()
         {
             string[] array = new string[] { "类型1", "类型2", "类型3", "类型4", "类型5", "类型6" };
@@ -148,7 +138,6 @@ namespace SolsaBex
         /// 获取数量数组
         /// </summary>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static int[] GetFuCanNumArray()
         {
             int[] array = new int[] { 1, 3, 5 };
@@ -161,7 +150,6 @@ namespace SolsaBex
         /// 获取星期数组
         /// </summary>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string[] GetWeekArray()
         {
             string[] array = new string[] { "第1天", "第2天", "第3天", "第4天", "第5天", "第6天", "第7天" };
@@ -176,7 +164,6 @@ namespace SolsaBex
         /// </summary>
         /// <param name="zdName"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetNewZdName(string zdName)
         {
             return string.Format(@"_{0}_", zdName.Trim());
@@ -189,7 +176,6 @@ namespace SolsaBex
         /// 获取体征数据类型
         /// </summary>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string[] GetTzTypeArray()
         {
             string[] array = new string[] { "体温", "脉率", "呼吸", "收缩压", "舒张压", "身高", "体重", "血红蛋白", "腰围" };
@@ -204,7 +190,6 @@ namespace SolsaBex
         /// <param name="name"></param>
         /// <param name="zdArray"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetLikeNameWhere(string name, params string[] zdArray)
         {
             name = FunStr(name);
@@ -224,7 +209,6 @@ namespace SolsaBex
         /// 判断一个字符串是否为合法数字(指integer)
         /// </summary>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool IsInt(string inString)
         {
             Regex r;
@@ -239,7 +223,6 @@ namespace SolsaBex
         /// </summary>
         /// <param name="url"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetDefaultImage(string url)
         {
             if (url == "" || url == "/86Img/zanwu.jpg")
@@ -254,7 +237,6 @@ namespace SolsaBex
         /// </summary>
         /// <param name="content"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string FilterScript(string content)
         {
 
@@ -269,7 +251,6 @@ namespace SolsaBex
         /// </summary>
         /// <param name="str"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string FunStr(string str)
         {
             str = str.Trim();
@@ -302,7 +283,6 @@ namespace SolsaBex
         /// 获取当前日期---短格式日期，形如:2015/5/19
         /// </summary>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetCurrentDate()
         {
             return DateTime.Now.ToShortDateString();
@@ -310,7 +290,6 @@ namespace SolsaBex
         #endregion
 
         #region 获取时间
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetNewDate2(DateTime date)
         {
             return date.ToShortDateString();
@@ -318,7 +297,6 @@ namespace SolsaBex
         #endregion
 
         #region  获取时间
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetNewDate3(string date)
         {
             return System.Convert.ToDateTime(date).ToString("yyyy-MM-dd");
@@ -326,12 +304,10 @@ namespace SolsaBex
         #endregion
 
         #region 获取时间
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetNewDate(DateTime date)
         {
             return GetNewTime(date.ToShortDateString());
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetNewTime(string time)
         {
             try
@@ -354,13 +330,11 @@ namespace SolsaBex
         /// 获取缩短的数据 例如：2017/10/11
         /// </summary>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetNowDate_Short()
         {
             return DateFormat(DateTime.Now);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string DateFormat(DateTime dt)
         {
             return dt.ToString("yyyy/MM/dd");
@@ -373,7 +347,6 @@ namespace SolsaBex
         /// </summary>
         /// <param name="date"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetNewDate4(DateTime date)
         {
             return date.ToString("yyyy-MM-dd HH:mm:ss");
@@ -382,7 +355,6 @@ namespace SolsaBex
 
         #region 获取当前时间
         //添加获取当前时间
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetNewDate5()
         {
             return DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
@@ -390,7 +362,6 @@ namespace SolsaBex
         #endregion
 
         #region 获取当前日期长时间 控件默认分钟显示时分
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetNowTime()
         {
             return GetNowDate().ToString();
@@ -398,7 +369,6 @@ namespace SolsaBex
         #endregion
 
         #region 获取当前长日期
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetNowLongDate()
         {
             return System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
@@ -406,7 +376,6 @@ namespace SolsaBex
         #endregion
 
         #region 获取获取当前时间
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static DateTime GetNowDate()
         {
             return DateTime.Now;
@@ -414,7 +383,6 @@ namespace SolsaBex
         #endregion
 
         #region 获取当前时间短时间
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetNowShortDate()
         {
             return DateTime.Now.ToShortDateString();
@@ -423,7 +391,6 @@ namespace SolsaBex
         #endregion
 
         #region 检查串链接关键字是否含有，链接字符给key，，给无链接符串添加key
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetkeyIds(string keyId, string id)
         {
             if (keyId != string.Empty)
@@ -444,7 +411,6 @@ namespace SolsaBex
         /// </summary>
         /// <param name="zf"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string TruncateWithEllipsis(string zf)
         {
             if (zf != null && zf.Length > 20)
@@ -456,7 +422,6 @@ namespace SolsaBex
         #endregion
 
         #region 截断多余字符串 添加自定义截取长度
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string TruncateWithEllipsisAt(string zf, int sl)
         {
             if (zf != null && zf.Length > sl)
@@ -468,7 +433,6 @@ namespace SolsaBex
         #endregion
 
         #region 截断多余字符串 添加自定义截取长度
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string TruncateAt(string zf, int sl)
         {
             if (zf != null && zf.Length > sl)
@@ -480,7 +444,6 @@ namespace SolsaBex
         #endregion
 
         #region 截断多余字符串
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string Truncate(string zf)
         {
             if (zf != null && zf.Length > 20)
@@ -492,7 +455,6 @@ namespace SolsaBex
         #endregion
 
         #region 截取字符串
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string SubString(string str, int startIndex, int sublen)
         {
             //判断字符串是否为空或null值
@@ -517,7 +479,6 @@ namespace SolsaBex
         #endregion
 
         #region 转换为md5
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string MD5(string uPwd)
         {
             return FormsAuthentication.HashPasswordForStoringInConfigFile(uPwd, "MD5").ToLower().Substring(8, 16);//加密
@@ -530,7 +491,6 @@ namespace SolsaBex
         /// </summary>
         /// <param name="cnChar">中文字符</param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetSpell(string cnChar)
         {
             byte[] arrCN = Encoding.Default.GetBytes(cnChar);
@@ -562,7 +522,6 @@ namespace SolsaBex
         /// </summary>
         ///<param name="str">字符串</param>
         /// <returns>返回首字母(字母以外的字符直接返回,汉字返回大写字母)</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetShoupin(string str)
         {
             if (string.IsNullOrEmpty(str)) return string.Empty;
@@ -579,7 +538,6 @@ namespace SolsaBex
         }
         #endregion
         #region 将输入的字符串转换成半角的
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string ToDBC(string input)
         {
             char[] c = input.ToCharArray();
@@ -619,7 +577,6 @@ namespace Security
         /// </summary>
         /// <param name="Text"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string RemoveSqlKeywords(string Text)
         {
             Text = System.Text.RegularExpressions.Regex.Replace(Text, "\\b(?:" + STRREG + ")(?:(?<=\\()|\\b)", "", RegexOptions.IgnoreCase);

@@ -1,6 +1,5 @@
 using System.Configuration;
 using System.Xml;
-using System.Runtime.CompilerServices;
 
 namespace SolsaBex
 {
@@ -14,7 +13,6 @@ namespace SolsaBex
         /// </summary>
         /// <param name="key"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetAppSettingsString(string key)
         {
             return ConfigurationManager.AppSettings[key];
@@ -25,7 +23,6 @@ namespace SolsaBex
         /// </summary>
         /// <param name="name"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetConnectionStringsString(string name)
         {
             ConnectionStringSettings connSetting = ConfigurationManager.ConnectionStrings[name];
@@ -43,7 +40,6 @@ namespace SolsaBex
         /// </summary>
         /// <param name="AppKey">对应的名称</param>
         /// <param name="AppValue">修改的值</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void SetValue(string AppKey, string AppValue)
         {
 

@@ -1,5 +1,4 @@
 using MelmeliaModel.JustNeed;
-using System.Runtime.CompilerServices;
 
 namespace CylaTra.OtherService
 {
@@ -24,7 +23,6 @@ namespace CylaTra.OtherService
         /// Fills the model in place with the name, the recommended value (tjl), the actual value
         /// (srl) with a higher or lower label, and an evaluation remark chosen by nutrient name.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void GetJkfx_model1_typeName(string typeName, double tjl, double srl, Jkfx_model1 jkfx_model1)
         {
             jkfx_model1.Name = typeName;
@@ -101,19 +99,16 @@ namespace CylaTra.OtherService
         /// Each call returns a new array, so callers may modify the result without affecting other
         /// callers.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string[] GetOtherZwxFood_SwFlArray()
         {
             return new string[] { "油脂类", "烹调调料类", "添加了蛋白质的含能量食物", "添加了B族维生素的饼干和有营养特色的主食", "添加了膳食纤维的含能量食物", "添加了维生素AD的含能量食物", "添加了钙的含能量食物" };
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string[] GetDwxFood_SwFlArray()
         {
             return new string[] { "瘦猪肉类", "猪肝", "鸡蛋及鸡蛋类", "棉籽油", "花生油", "胡椒粉（白）" };
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string[] GetDanbz_Xg_flNameArray()
         {
             return new string[] { "畜禽肉类及制品", "蛋类及制品", "干豆类及制品", "坚果、种子类", "蔬菜制品" };
@@ -121,7 +116,6 @@ namespace CylaTra.OtherService
         /// <summary>
         /// Always returns the same fixed food id string.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetFid_Other()
         {
             return "SGU0O4qbDNZMbx/NQij5Oa9fTLCAtsC8";

@@ -6,7 +6,6 @@ using System.Data;
 using MelmeliaModel.JustNeed;
 using MelmeliaModel.YzPlat;
 using SolsaBex;
-using System.Runtime.CompilerServices;
 namespace CylaTra.OtherService {
     /// <summary>
     /// 中华人民共和国卫生行业标准——餐次营养素推荐摄入量
@@ -17,7 +16,6 @@ namespace CylaTra.OtherService {
         /// </summary>
         /// <param name="rnisInfoId"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static IList<Rnis_zice> GetRnis_xxInfo_zice(int rnisInfoId) {
             IList<Rnis_zice> list = new List<Rnis_zice>();
             Dictionary<string, string> yypropertyGroup_name = new Dictionary<string, string>();//存储营养素编码英文名
@@ -78,7 +76,6 @@ namespace CylaTra.OtherService {
         /// <param name="columnName"></param>
         /// <param name="ys"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         static string ColumnNameToKey(string columnName, out string ys) {
             ys = string.Empty;
             // The checks run in this order and the first match wins. A column name holding more
@@ -103,7 +100,6 @@ namespace CylaTra.OtherService {
         /// </summary>
         /// <param name="person"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static Dictionary<Rnis_mainItem, double> GetRNISInfo(string person) {
             if (string.IsNullOrEmpty(person)) {
                 return null;
@@ -136,7 +132,6 @@ namespace CylaTra.OtherService {
         /// </summary>
         /// <param name="rnisId"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static double GetRNISInfo_Heat(string rnisId, int weight) {
             if (string.IsNullOrEmpty(rnisId)) {
                 return 0;
@@ -180,7 +175,6 @@ namespace CylaTra.OtherService {
         /// </summary>
         /// <param name="personName"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetRnisInfoIdByPersonName(string personName) {
             if (string.IsNullOrEmpty(personName)) {
                 return string.Empty;
@@ -202,7 +196,6 @@ namespace CylaTra.OtherService {
         /// </summary>
         /// <param name="rnisInfoId"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetPersonNameByRnisInfoId(string rnisInfoId) {
             if (string.IsNullOrEmpty(rnisInfoId)) {
                 return string.Empty;
@@ -215,7 +208,6 @@ namespace CylaTra.OtherService {
             }
             return string.Empty;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static string GetChildPersonName(string sex, int fromAge, int toAge, string ldLevel) {
             // This builds the label as sex, from~to, "岁", then the level. For example, sex plus
             // "4~5岁" plus the level.
@@ -228,7 +220,6 @@ namespace CylaTra.OtherService {
         /// <param name="sex"></param>
         /// <param name="ldLevel"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetRNIS_Person(int age, string sex, string ldLevel) {
             // sex must not be null, because Trim is called before anything else.
             sex = sex.Trim();
@@ -272,7 +263,6 @@ namespace CylaTra.OtherService {
         /// <param name="sex"></param>
         /// <param name="W"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static double GetRNIS_heat_other(int age, string sex, double W) {
             double result = 0;
             // Any value other than exactly "男" uses the female formulas, including null and values
@@ -310,7 +300,6 @@ namespace CylaTra.OtherService {
         /// </summary>
         /// <param name="yue"></param>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetYerName(int yue) {
             // Zero or negative months give an empty name. Month 1 has its own wording.
             if (yue < 1) {
@@ -325,7 +314,6 @@ namespace CylaTra.OtherService {
         /// 根据体重，身高计算出标准体重（只需身高、年龄）和BMI(身高、体重)
         /// </summary>
         /// <returns></returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetBMI_BzWeight(double weight, double height, int age, string ageGroup, bool isBoy, out double result, out string bzWeight) {
             result = 0;
             bzWeight = string.Empty;
@@ -410,7 +398,6 @@ namespace CylaTra.OtherService {
             }
             return CalBmi(bmaleResult, weight);
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         static string CalBmi(double bwt, double weight) {
             if (weight <= bwt * 1.19) {
                 return RnisService.TzPj.正常.ToString();
