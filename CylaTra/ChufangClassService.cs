@@ -117,8 +117,7 @@ namespace CylaTra
                     // exception, so callers must check for null.
                     if (reader.Read())
                     {
-                        MelmeliaModel.ChufangClass b = GetChufangClass(reader);
-                        return b;
+                        return GetChufangClass(reader);
                     }
                     else
                     {

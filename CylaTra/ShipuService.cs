@@ -357,9 +357,8 @@ values(@AddTime,@DayNum,@DayType,@DoType,@Fid,@Name,@PersonNum,@PutoutId,@QishiT
         public static int GetShipuIdByName(string spName)
         {
             var sql = "select Id from Shipu where Name = @ShipuName";
-            var cmdtype = (int)CommandType.Text;
             OleDbParameter[] param = { new OleDbParameter("@ShipuName", spName) };
-            return DBHelper.ExecuteScalar_Int_Other(sql, (CommandType)cmdtype, param);
+            return DBHelper.ExecuteScalar_Int_Other(sql, CommandType.Text, param);
         }
 
         public static void GetDelShipuSqlList(List<string> list, object shipuId)

@@ -85,12 +85,10 @@ namespace CylaTra.OtherService
 
             string result = string.Empty; 
             string doubleAdd = string.Empty;
-            double temp;
 
             foreach (double d in array)
             {
-                temp = (double)d;
-                doubleAdd = Convert.ToString(temp);
+                doubleAdd = Convert.ToString(d);
                 result += result == string.Empty ? doubleAdd : "|" + doubleAdd;
             }
 
