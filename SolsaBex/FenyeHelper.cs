@@ -258,66 +258,66 @@ namespace SolsaBex
             if (string.IsNullOrEmpty(condition))
                 condition = "1=1";
 
-              int TotalPageCount = 0;
-              if (pageIndex <= TotalPageCount)
+              int firstPageIndex = 0;
+              if (pageIndex <= firstPageIndex)
               {
                   string sql = @"Select top {0} {1} from {2} where {3} and {4} not in (Select top 0 {4} from {2} where {3} order by {4} {5}) order by {4} {5}";
                   return string.Format(sql, pageSize, queryFields, tableName, condition, primaryKey, Order(ascending));
               }
 
-              StringBuilder xunhuan = new StringBuilder();
+              StringBuilder sqlBuilder = new StringBuilder();
               int halfCount = HalfCount(pageCount);
               int lastPageIndex = pageCount - 1;
-              if (pageIndex > TotalPageCount && pageIndex <= halfCount)
+              if (pageIndex > firstPageIndex && pageIndex <= halfCount)
               {
-                  xunhuan.Append("select top ").Append(pageSize).Append(" ").Append(queryFields).Append(" from ").Append(tableName).Append(" where ").Append(primaryKey);
+                  sqlBuilder.Append("select top ").Append(pageSize).Append(" ").Append(queryFields).Append(" from ").Append(tableName).Append(" where ").Append(primaryKey);
                   if (ascending)
-                      xunhuan.Append(" > ").Append("(select max(");
+                      sqlBuilder.Append(" > ").Append("(select max(");
                   else
-                      xunhuan.Append(" < ").Append("(select min(");
+                      sqlBuilder.Append(" < ").Append("(select min(");
 
-                  xunhuan.Append(primaryKey).Append(") from (select top ").Append(pageSize * pageIndex).Append(" ").Append(primaryKey).Append(" from ").Append(tableName);
+                  sqlBuilder.Append(primaryKey).Append(") from (select top ").Append(pageSize * pageIndex).Append(" ").Append(primaryKey).Append(" from ").Append(tableName);
                   if (condition != string.Empty)
-                      xunhuan.Append(" where ").Append(condition);
+                      sqlBuilder.Append(" where ").Append(condition);
 
-                  xunhuan.Append(" order by ").Append(primaryKey).Append(" ").Append(Order(ascending)).Append(") as T)");
+                  sqlBuilder.Append(" order by ").Append(primaryKey).Append(" ").Append(Order(ascending)).Append(") as T)");
                   if (condition != string.Empty)
-                      xunhuan.Append(" and (").Append(condition).Append(")");
+                      sqlBuilder.Append(" and (").Append(condition).Append(")");
 
-                  xunhuan.Append(" order by ").Append(primaryKey).Append(" ").Append(Order(ascending));
+                  sqlBuilder.Append(" order by ").Append(primaryKey).Append(" ").Append(Order(ascending));
               }
               else if (pageIndex > halfCount && pageIndex < lastPageIndex)//首尾区间不同的处理
               {
-                  xunhuan.Append("select * from (").Append("select top ").Append(pageSize).Append(" ").Append(queryFields).Append(" from ").Append(tableName).Append(" where ").Append(primaryKey);
+                  sqlBuilder.Append("select * from (").Append("select top ").Append(pageSize).Append(" ").Append(queryFields).Append(" from ").Append(tableName).Append(" where ").Append(primaryKey);
                   if (ascending)
-                      xunhuan.Append(" < ").Append("(select min(");
+                      sqlBuilder.Append(" < ").Append("(select min(");
                   else
-                      xunhuan.Append(" > ").Append("(select max(");
+                      sqlBuilder.Append(" > ").Append("(select max(");
 
-                  xunhuan.Append(primaryKey).Append(") from (select top ").Append(recordCount - pageSize * (pageIndex + 1)).Append(" ").Append(primaryKey).Append(" from ").Append(tableName);
+                  sqlBuilder.Append(primaryKey).Append(") from (select top ").Append(recordCount - pageSize * (pageIndex + 1)).Append(" ").Append(primaryKey).Append(" from ").Append(tableName);
                   if (condition != string.Empty)
-                      xunhuan.Append(" where ").Append(condition);
+                      sqlBuilder.Append(" where ").Append(condition);
 
-                  xunhuan.Append(" order by ").Append(primaryKey).Append(" ").Append(Order(!ascending)).Append(") as T)");
+                  sqlBuilder.Append(" order by ").Append(primaryKey).Append(" ").Append(Order(!ascending)).Append(") as T)");
                   if (condition != string.Empty)
-                      xunhuan.Append(" and (").Append(condition).Append(")");
+                      sqlBuilder.Append(" and (").Append(condition).Append(")");
 
-                  xunhuan.Append(" order by ").Append(primaryKey).Append(" ").Append(Order(!ascending));
-                  xunhuan.Append(") as TT order by ").Append(primaryKey).Append(" ").Append(Order(ascending));
+                  sqlBuilder.Append(" order by ").Append(primaryKey).Append(" ").Append(Order(!ascending));
+                  sqlBuilder.Append(") as TT order by ").Append(primaryKey).Append(" ").Append(Order(ascending));
               }
               else if (pageIndex >= lastPageIndex)
               {
-                  xunhuan.Append("select * from (select top ").Append(recordCount - pageSize * lastPageIndex).Append(" ").Append(queryFields).Append(" from ").Append(tableName);
+                  sqlBuilder.Append("select * from (select top ").Append(recordCount - pageSize * lastPageIndex).Append(" ").Append(queryFields).Append(" from ").Append(tableName);
                   if (condition != string.Empty)
-                      xunhuan.Append(" where ").Append(condition);
+                      sqlBuilder.Append(" where ").Append(condition);
 
-                  xunhuan.Append(" order by ").Append(primaryKey).Append(" ").Append(Order(!ascending));
-                  xunhuan.Append(") as T order by ").Append(primaryKey).Append(" ").Append(Order(ascending));
+                  sqlBuilder.Append(" order by ").Append(primaryKey).Append(" ").Append(Order(!ascending));
+                  sqlBuilder.Append(") as T order by ").Append(primaryKey).Append(" ").Append(Order(ascending));
               }
 
 
 
-              return xunhuan.ToString();
+              return sqlBuilder.ToString();
 
 
         }
