@@ -306,29 +306,29 @@ namespace CylaTra
             string fldName = "Id,IsSys,Name,Fid,Sid";
 
             //传入的查询条件
-            String whereArray = " 1 = 1 ";
+            String strWhere = " 1 = 1 ";
 
             #region //传入的查询条件
 
             key = ComHelper.FunStr(key);
             if (!string.IsNullOrEmpty(key))
             {
-                whereArray = whereArray + " and " + ComHelper.GetLikeNameWhere(key, "Name", "Shoupin");
+                strWhere = strWhere + " and " + ComHelper.GetLikeNameWhere(key, "Name", "Shoupin");
             }
 
             if (!string.IsNullOrEmpty(sixing))
             {
-                whereArray = whereArray + " and Ch_Yaocai1.Sixing = '" + sixing.Replace("'", "''") + "'";
+                strWhere = strWhere + " and Ch_Yaocai1.Sixing = '" + sixing.Replace("'", "''") + "'";
             }
 
             if (!string.IsNullOrEmpty(wuwei))
             {
-                whereArray = whereArray + " and Ch_Yaocai1.Wuwei = '" + wuwei.Replace("'", "''") + "'";
+                strWhere = strWhere + " and Ch_Yaocai1.Wuwei = '" + wuwei.Replace("'", "''") + "'";
             }
 
             if (!string.IsNullOrEmpty(gn))
             {
-                whereArray = whereArray + " and Ch_Yaocai1.Gn_zz = '" + gn.Replace("'", "''") + "'";
+                strWhere = strWhere + " and Ch_Yaocai1.Gn_zz = '" + gn.Replace("'", "''") + "'";
             }      
             #endregion     
 
@@ -338,13 +338,13 @@ namespace CylaTra
                 DBHelper.OpenCon();
 
                 //取得总记录数
-                xxCount = FenyeHelper.GetXxTotalCount_Other("Ch_Yaocai1", "id", whereArray);
+                xxCount = FenyeHelper.GetXxTotalCount_Other("Ch_Yaocai1", "id", strWhere);
 
                 //取得总页数
                 pageCount = FenyeHelper.GetPageCount(xxCount, pageSize);
 
                 Ch_yaocaiInfo info = null;
-                reader = FenyeHelper.PageView_Reader_Other2("Ch_Yaocai1", fldName, "Id", whereArray, "", false, pageSize, currentPage, pageCount, xxCount);
+                reader = FenyeHelper.PageView_Reader_Other2("Ch_Yaocai1", fldName, "Id", strWhere, "", false, pageSize, currentPage, pageCount, xxCount);
 
                 while (reader.Read())
                 {

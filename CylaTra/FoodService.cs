@@ -659,11 +659,11 @@ namespace CylaTra
                     foodInfo.IsSys = (int)reader["isSys"];
                     foodInfo.FoodName = reader["name"].ToString();
                     flName = reader["fId"].ToString();
-                    // flName2 is always empty and is overwritten inside GettlNameInit, so it
+                    // flName2 is always empty and is overwritten inside GetFlName, so it
                     // carries no value in or out.
-                    foodInfo.FirstFl = GettlNameInit(dictFlName, flName, flName2);
+                    foodInfo.FirstFl = GetFlName(dictFlName, flName, flName2);
                     flName = reader["sId"].ToString();
-                    foodInfo.SecondFl = GettlNameInit(dictFlName, flName, flName2);
+                    foodInfo.SecondFl = GetFlName(dictFlName, flName, flName2);
                     // Only type "0" gets a label; every other type shows as an empty string.
                     foodInfo.FoodType = reader["type"].ToString() == "0" ? "主食" : "";
                     // The Heat value comes from a separate YysPropertyService call for each row,
@@ -730,7 +730,7 @@ namespace CylaTra
         /// <param name="sFlName">要查询的name</param>
         /// <param name="flName">要查询的食物名称</param>
         /// <returns>食物名称</returns>
-        static string GettlNameInit(Dictionary<string, string> dictFlName, string sFlName, string flName)
+        static string GetFlName(Dictionary<string, string> dictFlName, string sFlName, string flName)
         {
             // The incoming flName is always discarded; it only serves as a local variable.
             flName = string.Empty;

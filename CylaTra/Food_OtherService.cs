@@ -37,7 +37,7 @@ namespace CylaTra
                 food_Other.IsOther = 1;
                 // Unlike ModifyFood, null strings are passed as they are here rather than being
                 // turned into empty strings.
-                OleDbParameter[] def = 
+                OleDbParameter[] parameters = 
                 {
                     new OleDbParameter("@AddTime",food_Other.AddTime),
                     new OleDbParameter("@BieName",food_Other.BieName),
@@ -73,11 +73,11 @@ namespace CylaTra
                 // and parameters are used either way.
                 if (IsDoOther)
                 {
-                    DBHelper.Execute_Other(sql, System.Data.CommandType.Text,def);
+                    DBHelper.Execute_Other(sql, System.Data.CommandType.Text,parameters);
                 }
                 else
                 {
-                    DBHelper.ExecuteCommand(sql, def);
+                    DBHelper.ExecuteCommand(sql, parameters);
                 }
             }
             catch (Exception ex)
@@ -100,11 +100,11 @@ namespace CylaTra
             string sql = "delete from Food_Other where Id=@Id";
             try
             {
-                OleDbParameter[] def = 
+                OleDbParameter[] parameters = 
                 {
                    new OleDbParameter("@Id",id)
                 };
-                DBHelper.ExecuteCommand(sql, def);
+                DBHelper.ExecuteCommand(sql, parameters);
             }
             catch (Exception ex)
             {
@@ -205,12 +205,12 @@ namespace CylaTra
             try
             {
                 // The reader is disposed when the using block ends, whether a row is found or not.
-                using (var read = DBHelper.GetReader(sql, new OleDbParameter("@Id", id)))
+                using (var reader = DBHelper.GetReader(sql, new OleDbParameter("@Id", id)))
                 {
-                    if (read.Read())
+                    if (reader.Read())
                     {
                         Food food_Other = null;
-                        food_Other = GetFoodByReader(read, food_Other);
+                        food_Other = GetFoodByReader(reader, food_Other);
                         return food_Other;
                     }
                     // No matching row gives null rather than an exception.

@@ -129,7 +129,7 @@ new OleDbParameter("@Id",yaoshan.Id) };
         public static IList<Yaoshan> GetAllYaoshans()
         {
             string sql = "select * from tbYaoshan ";
-            return FunYaoshanFromReader(sql);
+            return GetYaoshansBySql(sql);
         }
         /// <summary>
         /// 根据编号获取药膳
@@ -161,7 +161,7 @@ new OleDbParameter("@Id",yaoshan.Id) };
         /// <param name="sql">带查询的SQL语句</param>
         /// <param name="paramValues">SQL语句所带的参数值。</param>
         /// <returns>带查询的SQL语句的函数所得到的药膳集合。</returns>
-        private static IList<Yaoshan> FunYaoshanFromReader(string sql, params OleDbParameter[] paramValues)
+        private static IList<Yaoshan> GetYaoshansBySql(string sql, params OleDbParameter[] paramValues)
         {
             List<Yaoshan> yaoshanList = new List<Yaoshan>();//创建药膳集合
             try
@@ -260,7 +260,7 @@ new OleDbParameter("@Id",yaoshan.Id) };
             try
             {
                 DBHelper.OpenCon();//打开连接
-                xxCount = GetXx(where);//获取数量
+                xxCount = GetXxCount(where);//获取数量
                 pageCount = FenyeHelper.GetPageCount(xxCount, pageSize);//获取页面
 
                 MelmeliaModel.JustNeed.YaoshanInfo yaoshanInfo = null;
@@ -318,7 +318,7 @@ new OleDbParameter("@Id",yaoshan.Id) };
         /// </summary>
         /// <param name="where">条件</param>
         /// <returns>数据表中目标记录的数目</returns>
-        private static int GetXx(string where)
+        private static int GetXxCount(string where)
         {
             return FenyeHelper.GetXxTotalCount_Other("tbYaoshan", "tbYaoshan.Id", where);
         }

@@ -223,7 +223,7 @@ namespace CylaTra.OtherService {
         public static string GetRNIS_Person(int age, string sex, string ldLevel) {
             // sex must not be null, because Trim is called before anything else.
             sex = sex.Trim();
-            string rNIS_Person = string.Empty;
+            string rnisPerson = string.Empty;
             // Ages 14 and under map to a one-year child band keyed on age minus 2, floored at 0.
             // Age 5 gives "1~2"-style bounds of 4~5, and ages 0 to 2 all give 1~2.
             if (age <= 14) {
@@ -231,30 +231,30 @@ namespace CylaTra.OtherService {
                 if (tempAge < 0) {
                     tempAge = 0;
                 }
-                rNIS_Person = GetChildPersonName(sex, tempAge + 1, tempAge + 2, ldLevel);
+                rnisPerson = GetChildPersonName(sex, tempAge + 1, tempAge + 2, ldLevel);
             } else {
                 if (age > 14 && age <= 16) {
-                    rNIS_Person = sex + "背景14~16岁" + ldLevel + "身体活动水平";
+                    rnisPerson = sex + "背景14~16岁" + ldLevel + "身体活动水平";
                 } else if (age > 16 && age <= 18) {
-                    rNIS_Person = sex + "背景16~18岁" + ldLevel + "身体活动水平";
+                    rnisPerson = sex + "背景16~18岁" + ldLevel + "身体活动水平";
                 } else if (age > 18 && age <= 44) {
-                    rNIS_Person = sex + "背景18~44岁" + ldLevel + "身体活动水平";
+                    rnisPerson = sex + "背景18~44岁" + ldLevel + "身体活动水平";
                 } else if (age >= 45 && age <= 49) {
-                    rNIS_Person = sex + "背景45~49岁";
+                    rnisPerson = sex + "背景45~49岁";
                 } else if (age >= 50 && age <= 59) {
-                    rNIS_Person = sex + "背景50~59岁" + ldLevel + "身体活动水平";
+                    rnisPerson = sex + "背景50~59岁" + ldLevel + "身体活动水平";
                 } else if (age >= 60 && age <= 69) {
-                    rNIS_Person = sex + "背景60~69岁" + ldLevel + "身体活动水平";
+                    rnisPerson = sex + "背景60~69岁" + ldLevel + "身体活动水平";
                 } else if (age >= 70 && age <= 79) {
-                    rNIS_Person = sex + "背景70~79岁" + ldLevel + "身体活动水平";
+                    rnisPerson = sex + "背景70~79岁" + ldLevel + "身体活动水平";
                 }
                 // This is checked separately from the chain above, so 80 and over always ends
                 // here. There is no other way to reach it.
                 if (age >= 80) {
-                    rNIS_Person = sex + "背景大于80岁";
+                    rnisPerson = sex + "背景大于80岁";
                 }
             }
-            return rNIS_Person;
+            return rnisPerson;
         }
         /// <summary>
         /// 根据年龄、性别计算热能，其他营养素 都为参考 RNIS2013最新热能计算公式(长大学计算热能计算方式)
@@ -267,31 +267,31 @@ namespace CylaTra.OtherService {
             double result = 0;
             // Any value other than exactly "男" uses the female formulas, including null and values
             // with surrounding spaces.
-            bool isNan = sex == "男";
+            bool isMale = sex == "男";
             if (age >= 0 && age <= 2)//0—2岁（年龄，岁）         60.9W-54（kg/day）      61W-51（kg/day）
             {
-                result = isNan ? 60.9 * W - 54 : 61 * W - 51;
+                result = isMale ? 60.9 * W - 54 : 61 * W - 51;
             } else if (age >= 3 && age <= 9)//3-9岁（年龄，岁）        22.7W+495(kcal/day)        22.5 W+499(kcal/day)
             {
-                result = isNan ? 22.7 * W + 495 : 22.5 * W + 499;
+                result = isMale ? 22.7 * W + 495 : 22.5 * W + 499;
             } else if (age >= 10 && age <= 17)//10-17岁（年龄，岁）         17.5 W +651(kcal/day)       12.2 W +746(kcal/day)
             {
-                result = isNan ? 17.5 * W + 651 : 12.2 * W + 746;
+                result = isMale ? 17.5 * W + 651 : 12.2 * W + 746;
             } else if (age >= 18 && age <= 29)//18-29岁（年龄，岁）        15.3 W +679(kca/day)*0.95      14.7 W+496(kcal/day)*0.95
             {
-                result = isNan ? 15.3 * (W) + 679 : 14.7 * W + 496;
+                result = isMale ? 15.3 * (W) + 679 : 14.7 * W + 496;
                 // Subtracting 5 percent is the same as multiplying by 0.95. For a 60 kg man:
                 // 15.3*60+679 = 1597, and 1597*0.95 = 1517.15.
                 result = result - result * 5 / 100;
             } else if (age >= 30 && age <= 59)//30-59岁（年龄，岁）       11.6 W+879(kca/day)*0.95        8.7 W +829(kcal/day)*0.95
             {
-                result = isNan ? 11.6 * W + 879 : 8.7 * W + 829;
+                result = isMale ? 11.6 * W + 879 : 8.7 * W + 829;
                 // The same 0.95 factor as the 18–29 band. For a 60 kg man: 11.6*60+879 = 1575, and
                 // 1575*0.95 = 1496.25.
                 result = result - result * 5 / 100;
             } else //>60岁（年龄，岁）       13.5 W +487(kcal/day)       10.5W+596(kcal/day)
             {
-                result = isNan ? 13.5 * W + 487 : 10.5 * W + 596;
+                result = isMale ? 13.5 * W + 487 : 10.5 * W + 596;
             }
             return result;
         }
@@ -390,13 +390,13 @@ namespace CylaTra.OtherService {
                 return RnisService.TzPj.重度肥胖.ToString();
             }
             //bwt=0.6465Ht-48.68（男性）        bwt=0.559Ht-33.41（女性）
-            double bmaleResult = isBoy ? 0.6465 * height - 48.68 : 0.559 * height - 33.41;
-            bzWeight = bmaleResult.ToString();
+            double bwt = isBoy ? 0.6465 * height - 48.68 : 0.559 * height - 33.41;
+            bzWeight = bwt.ToString();
             // Being under 90 percent of the standard weight is rated underweight.
-            if (weight < bmaleResult * 0.9) {
+            if (weight < bwt * 0.9) {
                 return RnisService.TzPj.偏瘦.ToString();
             }
-            return CalBmi(bmaleResult, weight);
+            return CalBmi(bwt, weight);
         }
         static string CalBmi(double bwt, double weight) {
             if (weight <= bwt * 1.19) {
