@@ -310,8 +310,8 @@ values(@AddTime,@DayNum,@DayType,@DoType,@Fid,@Name,@PersonNum,@PutoutId,@QishiT
             pageCount = 0;
             var fieldShow = "tShipu.Id,tshipu.UserId,tShipu.AddTime,tshipu.Name,tshipu.DayType";
             var strWhere = "1=1";
-            if (doType != -1) strWhere = string.Concat(strWhere, " and DoType = ", doType, "");
-            if (userid > 0) strWhere = string.Concat(strWhere, " and UserId = ", userid, "");
+            if (doType != -1) strWhere = strWhere + " and DoType = " + doType;
+            if (userid > 0) strWhere = strWhere + " and UserId = " + userid;
             key = ComHelper.FunStr(key);
             if (!string.IsNullOrEmpty(key))
                 strWhere = strWhere + " and (tShipu.Name like '%" + key.Replace("'", "''") + "%' )";
